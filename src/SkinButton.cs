@@ -1,0 +1,37 @@
+using UnityEngine;
+using System.Text.RegularExpressions;
+using UnityEngine.UI;
+
+public class SkinButton : MonoBehaviour {
+
+    public Text SelectUnlockButtonText;
+    int Num;
+    
+    bool Unlocked = false;
+
+    void OnEnable()
+    {
+        string[] numbers = Regex.Split(transform.name, @"\D+");
+        foreach (string value in numbers)
+        {
+            if (int.TryParse(value, out Num))
+            {
+            }
+        }
+        if (PlayerPrefs.GetInt("SkinUnlocked_" + (Num - 1) + "_Unlocked") == 1)
+        {
+            Unlocked = true;
+            SelectUnlockButtonText.text = "Select";
+        }
+        else
+        {
+            Unlocked = false;
+            SelectUnlockButtonText.text = "Unlock";
+        }
+    }
+    public void SelectorUnlockSkin(int ID)
+    {
+        
+        SkinsHandler.Instance.SelectSkin(ID);
+    }
+}
