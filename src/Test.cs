@@ -24,7 +24,7 @@ public class Test : MonoBehaviour
 		{
 			// If no ad is loaded, neither callback runs; a new ad is requested and the text stays
 			// unchanged.
-			VideoAdHandlerExample.Instance.ShowRewardVideo (GiveReward,GiveNoReward);		
+			VideoAdHandler.Instance.ShowRewardVideo (GiveReward,GiveNoReward);		
 		}
     }
 

@@ -23,7 +23,7 @@ public class TestCode_RequestVideoReward : MonoBehaviour
     {
         if (Input.GetKeyUp(KeyCode.Space))
         {
-            VideoAdHandlerExample.Instance.ShowRewardVideo(GiveReward, GiveNoReward, null);
+            VideoAdHandler.Instance.ShowRewardVideo(GiveReward, GiveNoReward, null);
         }
     }
 

@@ -3,9 +3,9 @@ using System;
 using UnityEngine.Events;
 using GoogleMobileAds.Api;
 
-public class VideoAdHandlerExample : MonoBehaviour
+public class VideoAdHandler : MonoBehaviour
 {
-	public static VideoAdHandlerExample Instance;
+	public static VideoAdHandler Instance;
 	static Action callBack = null;
 	static Action failedCallback = null;
 	static Action startCallback = null;
