@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using ScenePlayer;
 using UnityEngine;
 using Xunit;
@@ -19,6 +21,14 @@ public abstract class GameTest : IDisposable
     protected GameTest()
     {
         Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", Path.Combine(Path.GetTempPath(), "waterpark-tests"));
+        // Each test is a new launch: static references, events and flags start empty.
+        foreach (var type in typeof(GameManager).Assembly.GetTypes().Concat(typeof(Engine).Assembly.GetTypes()))
+            foreach (var f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+                if (!f.IsInitOnly && !f.IsLiteral && !type.ContainsGenericParameters
+                    && (typeof(UnityEngine.Object).IsAssignableFrom(f.FieldType) || typeof(Delegate).IsAssignableFrom(f.FieldType) || f.FieldType == typeof(bool)))
+                    f.SetValue(null, f.FieldType == typeof(bool) ? false : null);
+        Area730.Notifications.AndroidNotifications.scheduled.Clear();
+        PhotonNetwork.room = new Room();
         Engine.Reset();
         Console.SetOut(Log);
         runner = new SceneRunner(Log);
