@@ -11,7 +11,6 @@ public class GamePlayController : MonoBehaviour
     public GameObject Loading_Panel;
     public GameObject player_controls;
     public GameObject Video_Panel;
-    public Text Video_Reward_Text;
     public GameObject Game_Over_Panel;
     public Text Game_Over_Text;
     public GameObject Complete_Panel;
@@ -23,33 +22,25 @@ public class GamePlayController : MonoBehaviour
     public float Max_Fov = 90f;
 
     /// <summary>
-    /// Set by PlayerManager before Show_Vdeo_Panel when a watched video should pay double; the
-    /// next video_watched pays the extra Video_Reward and clears it.
+    /// Set by PlayerManager at a locked slide before it opens the video offer.
     /// </summary>
     public bool double_level_reward;
-    public int Video_Reward = 20;
 
     public void Show_Vdeo_Panel()
     {
-        Video_Reward_Text.text = "+" + (double_level_reward ? Video_Reward * 2 : Video_Reward);
         Video_Panel.SetActive(true);
     }
 
     public void Hide_Vdeo_Panel()
     {
         Video_Panel.SetActive(false);
-        double_level_reward = false;
     }
 
     /// <summary>
-    /// Called after PlayerManager.RewardVideoSuccess has already added the plain reward.
+    /// Called after PlayerManager.RewardVideoSuccess has added the reward, to show the new cash.
     /// </summary>
     public void video_watched()
     {
-        if (double_level_reward)
-        {
-            PlayerManager.Player_Cash += Video_Reward;
-        }
         Hide_Vdeo_Panel();
         Refresh_Cash();
     }
