@@ -270,6 +270,8 @@ public class JumpDrawManager : MonoBehaviour
             nextDrawing.gameObject.SetActive(true);
             levelindex++;
             roundIndex = 0;
+            System.Array.Clear(thisRound, 0, thisRound.Length);
+            System.Array.Clear(thisRoundNiceImg, 0, thisRoundNiceImg.Length);
             int ind = 0;
             // After the eight scripted levels, each round has 2 to 8 random shapes. The loop bound
             // is rolled again each pass but is always between 2 and 8. Random.Range with ints
