@@ -28,12 +28,12 @@ public class CheckDone : MonoBehaviour
 
 
 
-            foreach (Text text in FindObjectOfType<BuildController>().Finish.GetComponentsInChildren<Text>())
+            foreach (Text text in FindObjectOfType<BuildController>().Finish.GetComponentsInChildren<Text>(true))
             {
                 if (text.gameObject.name.Contains("time"))
                 {
 
-                    System.DateTime Time_val = new System.DateTime(2011, 11, 11, 11, 0, (int)FindObjectOfType<BuildController>().timer, 0);
+                    System.DateTime Time_val = new System.DateTime(2011, 11, 11, 11, 0, 0).AddSeconds(FindObjectOfType<BuildController>().timer);
                     FindObjectOfType<BuildController>().timerOn = false;
                     text.text = Time_val.ToString("mm: ss.FFF");
                 }
