@@ -30,6 +30,8 @@ public class ShopProduct : MonoBehaviour
         if (PlayerPrefs.GetInt("Bubbles") >= price) {
             PlayerPrefs.SetInt("Bubbles", PlayerPrefs.GetInt("Bubbles") - price);
             PlayerPrefs.SetInt(productName, 1);
+            buy.SetActive(false);
+            selectButton.SetActive(false);
         }
     }
     

@@ -148,15 +148,17 @@ namespace ScenePlayer
             return t;
         }
 
-        static GameObject FindPath(string path)
+        static GameObject FindPath(string path) { return FindAll(path).FirstOrDefault(); }
+
+        /// <summary>Every object at the path, as clones of one prefab share a name.</summary>
+        static IEnumerable<GameObject> FindAll(string path)
         {
             string[] parts = path.Split('/');
             foreach (var root in Engine.AllObjects().Where(g => g.transform.parent == null && g.name == parts[0]))
             {
                 Transform t = parts.Length == 1 ? root.transform : root.transform.Find(string.Join("/", parts.Skip(1)));
-                if (t != null) return t.gameObject;
+                if (t != null) yield return t.gameObject;
             }
-            return null;
         }
 
         static GameObject Find(string path)
@@ -234,9 +236,9 @@ namespace ScenePlayer
         {
             MemberInfo m = Field(owner.GetType(), Name(part, out int index));
             object value = Read(m, owner);
-            if (value == null && create && !TypeOf(m).IsArray)
+            if (value == null && create)
             {
-                value = Activator.CreateInstance(TypeOf(m));
+                value = TypeOf(m).IsArray ? Array.CreateInstance(TypeOf(m).GetElementType(), 0) : Activator.CreateInstance(TypeOf(m));
                 Write(m, owner, value);
             }
             if (index < 0) return value;
@@ -326,7 +328,8 @@ namespace ScenePlayer
             object[] values = parameters.Select((p, i) => i < args.Length ? Parse(p.ParameterType, args[i]) : p.DefaultValue).ToArray();
             try
             {
-                method.Invoke(target, values);
+                object result = method.Invoke(target, values);
+                if (method.ReturnType != typeof(void)) output.WriteLine(path + " " + spec + ": " + Format(result));
             }
             catch (TargetInvocationException e)
             {
@@ -343,9 +346,12 @@ namespace ScenePlayer
                 return;
             }
             var m = Member(spec);
-            object value = Target(path, m.Item1);
-            foreach (string part in m.Item2) value = value == null ? null : Get(value, part, false);
-            output.WriteLine(path + " " + spec + ": " + Format(value));
+            foreach (GameObject each in FindAll(path))
+            {
+                object value = m.Item1 == typeof(GameObject) ? each : each.GetComponent(m.Item1) ?? throw new ArgumentException(path + " has no " + m.Item1.Name);
+                foreach (string part in m.Item2) value = value == null ? null : Get(value, part, false);
+                output.WriteLine(path + " " + spec + ": " + Format(value));
+            }
         }
 
         static string Format(object v)
