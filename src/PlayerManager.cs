@@ -1297,7 +1297,7 @@ public class PlayerManager : MonoBehaviour
 	public static void IAPCashPurchaseSuccess(int cashAmmount)
 	{
 		Debug.Log("On IAP Purchase, adding " + cashAmmount + " cash.");
-		int cash = PlayerPrefs.GetInt("Cash");
+		int cash = Player_Cash;
 		cash += cashAmmount;
 		PlayerPrefs.SetInt("Cash", cash);
 
