@@ -37,8 +37,8 @@ public class NotificationsHandler : MonoBehaviour
         Today = Today.AddMinutes(1440);
         Instance.AddNotification(12, "Your waterslides are waiting!", "Play now and race down the new slides!", "Group_PlayAgain", Today);
 
-        // A stored 1 turns notifications off; a missing key keeps them on.
-        UseNotifications = PlayerPrefs.GetInt("UseNotifications", 0) != 1;
+        // A stored 0 (the settings' No) turns notifications off; a missing key keeps them on.
+        UseNotifications = PlayerPrefs.GetInt("UseNotifications", 1) == 1;
         if (!UseNotifications)
             CancelAllNotifications();
     }
@@ -52,9 +52,9 @@ public class NotificationsHandler : MonoBehaviour
             System.TimeSpan Tdif = System.DateTime.Now.Subtract(Notifications[i].FinTime);
             int FinTime = (int)Tdif.TotalSeconds;
 
-            // A negative difference means FinTime is still ahead; those entries get an empty title
-            // so SetupNotifications skips them.
-            if (FinTime < 0)
+            // A positive difference means FinTime has passed; those entries get an empty title
+            // so SetupNotifications skips them, while future ones are scheduled again on pause.
+            if (FinTime > 0)
             {
                 Notifications[i].Title = string.Empty;
             }
@@ -68,7 +68,8 @@ public class NotificationsHandler : MonoBehaviour
 
     public void SetNotification(int ID, string Title, string Body, string Group, int Seconds)
     {
-        if (UseNotifications == false)
+        // Read again here, so a choice made in the settings after start counts.
+        if (PlayerPrefs.GetInt("UseNotifications", 1) != 1)
             return;
 
         // Cancels any earlier notification with the same ID so only one is scheduled per slot.

@@ -17,7 +17,8 @@ public class SettingsMenu : MonoBehaviour {
     }
 
     public void CheckButtons() {
-        // Missing keys default to 0, so audio starts unmuted and notifications off.
+        // A missing MuteAudio reads unmuted and a missing UseNotifications reads on, as the
+        // notifications handler takes it.
         if(PlayerPrefs.GetInt("MuteAudio", 0) == 1) {
             Btn_AudioON.sprite = Btn_AudioON.GetComponent<SpriteSwap>().sprites[0];
             Btn_AudioOFF.sprite = Btn_AudioOFF.GetComponent<SpriteSwap>().sprites[1];
@@ -32,7 +33,7 @@ public class SettingsMenu : MonoBehaviour {
             Btn_AudioOFF.GetComponent<UIScaler>().enabled = false;
         }
 
-        if (PlayerPrefs.GetInt("UseNotifications", 0) == 1) {
+        if (PlayerPrefs.GetInt("UseNotifications", 1) == 1) {
             Btn_NotificationsYes.sprite = Btn_NotificationsYes.GetComponent<SpriteSwap>().sprites[0];
             Btn_NotificationsNo.sprite = Btn_NotificationsNo.GetComponent<SpriteSwap>().sprites[1];
 

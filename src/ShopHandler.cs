@@ -322,8 +322,8 @@ public class ShopHandler : MonoBehaviour
     {
         PlayerPrefs.SetInt("Bubbles", PlayerPrefs.GetInt("Bubbles") + 200);
         PlayerPrefs.SetInt("NoAdsUnlocked", 1);
-        PlayerPrefs.SetInt("CharacterUnlocked3", 1);
-        PlayerPrefs.SetInt("BoatUnlocked3", 1);
+        PlayerPrefs.SetInt("CharacterUnlocked_3", 1);
+        PlayerPrefs.SetInt("BoatUnlocked_3", 1);
         FirebaseAnalytics.LogEvent("shop", new Parameter("IAP", "starter_pack"));
     }
 

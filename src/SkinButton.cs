@@ -18,7 +18,7 @@ public class SkinButton : MonoBehaviour {
             {
             }
         }
-        if (PlayerPrefs.GetInt("SkinUnlocked_" + (Num - 1) + "_Unlocked") == 1)
+        if (PlayerPrefs.GetInt((SkinsHandler.Instance.CurrentArray == SkinsHandler.Instance.Characters ? "Character" : "Boat") + "Unlocked_" + (Num - 1)) == 1)
         {
             Unlocked = true;
             SelectUnlockButtonText.text = "Select";

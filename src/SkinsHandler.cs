@@ -29,7 +29,7 @@ public class SkinsHandler : MonoBehaviour
 	public Skin[] CurrentArray;
 
 	/// <summary>
-	/// True until the first SelectSkin finishes, so the two restores in Start play no sound,
+	/// True until Start finishes, so the two restores in Start hide no menu and play no sound,
 	/// particles or slide entry.
 	/// </summary>
 	bool Startup;
@@ -62,6 +62,7 @@ public class SkinsHandler : MonoBehaviour
 
 		SetArray(ArrayTypes.Characters);
 		SelectSkin(PlayerPrefs.GetInt("Selected" + PlayerprefName));
+		Startup = false;
 	}
 
 	public void HideAllSkins()
@@ -206,21 +207,21 @@ public class SkinsHandler : MonoBehaviour
 
 			CurrentArray[ID].Show();
 
-			UIHandler.Instance.HideAllMenus();
+			if (ArrayType == ArrayTypes.Characters) {
+				PlayerController.Instance.CharacterAnimator = CurrentArray[ID].Go[0].GetComponent<Animator>();
+			}
 
 			if (TutorialHandler.Instance.Tutorial) {
 				UIHandler.Instance.MENU_ChooseBoat.SetActive(false);
 			}
 
 			if (!Startup) {
+				UIHandler.Instance.HideAllMenus();
 				AudioManager.Instance.playSingleShot(AudioManager.Instance.Audio_SelectSkin);
 				UIParticleHandler.Instance.ShowParticles(UIParticleHandler.sprites.Star, Random.Range(5, 15), new Vector2(CurrentArray[ID].Txt_Price.transform.position.x, CurrentArray[ID].Txt_Price.transform.position.y));
 
 				if (ArrayType == ArrayTypes.Boats) {
 					GameManager.Instance.EnterSlide();
-				}
-				if (ArrayType == ArrayTypes.Characters) {
-					PlayerController.Instance.CharacterAnimator = CurrentArray[ID].Go[0].GetComponent<Animator>();
 				}
 
 				// Both stages are advanced; NextTutorialStage is given the stage each caller
@@ -264,9 +265,5 @@ public class SkinsHandler : MonoBehaviour
 				}
 			}
 		}
-
-
-		// Cleared on every path except the tutorial early return above.
-		Startup = false;
 	}
 }

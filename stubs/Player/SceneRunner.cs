@@ -234,9 +234,9 @@ namespace ScenePlayer
         {
             MemberInfo m = Field(owner.GetType(), Name(part, out int index));
             object value = Read(m, owner);
-            if (value == null && create && !TypeOf(m).IsArray)
+            if (value == null && create)
             {
-                value = Activator.CreateInstance(TypeOf(m));
+                value = TypeOf(m).IsArray ? Array.CreateInstance(TypeOf(m).GetElementType(), 0) : Activator.CreateInstance(TypeOf(m));
                 Write(m, owner, value);
             }
             if (index < 0) return value;
@@ -386,22 +386,35 @@ namespace ScenePlayer
             for (Type t = owner.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(object); t = t.BaseType)
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (f.IsInitOnly || f.GetValue(owner) != null || !(f.IsPublic || f.GetCustomAttribute<SerializeField>() != null)) continue;
+                    if (f.IsInitOnly || !(f.IsPublic || f.GetCustomAttribute<SerializeField>() != null)) continue;
                     if (f.GetCustomAttribute<NonSerializedAttribute>() != null) continue;
                     Type type = f.FieldType;
+                    if (f.GetValue(owner) is Array items && Serialized(items.GetType().GetElementType()) && depth < 4)
+                        for (int i = 0; i < items.Length; i++)
+                        {
+                            // Unity keeps no null element in an array of a serializable class.
+                            items.SetValue(items.GetValue(i) ?? Activator.CreateInstance(items.GetType().GetElementType()), i);
+                            Fill(items.GetValue(i), depth + 1);
+                        }
+                    if (f.GetValue(owner) != null) continue;
                     bool shown = f.GetCustomAttribute<HideInInspector>() == null;
                     object value = null;
                     if (type == typeof(string)) value = "";
                     else if (type.IsArray) value = Array.CreateInstance(type.GetElementType(), 0);
                     else if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)) value = Activator.CreateInstance(type);
                     else if (typeof(Object).IsAssignableFrom(type)) value = shown ? Placeholder(f.Name, type) : null;
-                    else if (type.IsClass && type.GetCustomAttribute<SerializableAttribute>() != null && depth < 4 && type.GetConstructor(Type.EmptyTypes) != null)
+                    else if (Serialized(type) && depth < 4)
                     {
                         value = Activator.CreateInstance(type);
                         Fill(value, depth + 1);
                     }
                     if (value != null) f.SetValue(owner, value);
                 }
+        }
+
+        static bool Serialized(Type type)
+        {
+            return type.IsClass && type.GetCustomAttribute<SerializableAttribute>() != null && type.GetConstructor(Type.EmptyTypes) != null;
         }
 
         Object Placeholder(string name, Type type)
