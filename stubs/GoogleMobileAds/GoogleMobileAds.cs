@@ -33,7 +33,8 @@ namespace GoogleMobileAds.Api
         public event EventHandler<Reward> OnAdRewarded;
         public event EventHandler<EventArgs> OnAdClosed;
 
-        bool loaded;
+        // Static, so a new launch (a new test) starts with no ad loaded.
+        static bool loaded;
 
         RewardBasedVideoAd() { }
 

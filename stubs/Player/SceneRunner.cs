@@ -21,6 +21,7 @@ namespace ScenePlayer
         readonly Dictionary<string, Type> types = new Dictionary<string, Type>(StringComparer.OrdinalIgnoreCase);
         readonly HashSet<Component> filled = new HashSet<Component>();
         readonly Dictionary<string, Object> placeholders = new Dictionary<string, Object>();
+        readonly HashSet<Tuple<object, string>> none = new HashSet<Tuple<object, string>>();
         readonly TextWriter output;
 
         public SceneRunner(TextWriter output)
@@ -234,9 +235,9 @@ namespace ScenePlayer
         {
             MemberInfo m = Field(owner.GetType(), Name(part, out int index));
             object value = Read(m, owner);
-            if (value == null && create && !TypeOf(m).IsArray)
+            if (value == null && create)
             {
-                value = Activator.CreateInstance(TypeOf(m));
+                value = TypeOf(m).IsArray ? Array.CreateInstance(TypeOf(m).GetElementType(), 0) : Activator.CreateInstance(TypeOf(m));
                 Write(m, owner, value);
             }
             if (index < 0) return value;
@@ -260,6 +261,7 @@ namespace ScenePlayer
             Type type = TypeOf(m);
             if (index < 0)
             {
+                if (text == "none") none.Add(Tuple.Create(owner, name));
                 Write(m, owner, Parse(type, text));
                 return;
             }
@@ -387,7 +389,7 @@ namespace ScenePlayer
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     if (f.IsInitOnly || f.GetValue(owner) != null || !(f.IsPublic || f.GetCustomAttribute<SerializeField>() != null)) continue;
-                    if (f.GetCustomAttribute<NonSerializedAttribute>() != null) continue;
+                    if (f.GetCustomAttribute<NonSerializedAttribute>() != null || none.Contains(Tuple.Create(owner, f.Name))) continue;
                     Type type = f.FieldType;
                     bool shown = f.GetCustomAttribute<HideInInspector>() == null;
                     object value = null;

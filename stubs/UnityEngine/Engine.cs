@@ -182,9 +182,14 @@ namespace UnityEngine
             if (sceneToLoad != null) DoLoadScene();
         }
 
+        /// <summary>Runs n frames, or up to a scene load: the next scene's objects must be built before it runs.</summary>
         public static void RunFrames(int n)
         {
-            for (int i = 0; i < n; i++) Frame();
+            for (int i = 0; i < n; i++)
+            {
+                Frame();
+                if (Loading) return;
+            }
         }
 
         /// <summary>Runs frames until the given seconds of unscaled game time have passed.</summary>
