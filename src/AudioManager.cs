@@ -150,12 +150,9 @@ public class AudioManager : MonoBehaviour {
         }     
     }
 
-    /// <summary>
-    /// Ignores Muted, so calling this with true while muted makes the loop audible.
-    /// </summary>
     public void WaterSplashLoop(bool Play)
     {
-        if (Play)
+        if (Play && !Muted)
         {
             Audio_WaterSplashLoop.volume = .15f;
         }

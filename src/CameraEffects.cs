@@ -26,6 +26,11 @@ public class CameraEffects : MonoBehaviour {
         Tr = transform;	
 	}
 
+    void Start()
+    {
+        CheckForWaterPlane();
+    }
+
     void Update()
     {
         if (TargetWaterPlane != null)

@@ -199,6 +199,9 @@ public class CameraMovement : MonoBehaviour {
 
     void FixedUpdate()
     {
+        if (QuickShowTarget != null || StartAnimation)
+            return;
+
         // Target is read without a null check and must always be assigned.
         distanceToTarget = Vector3.Distance(Tr.position, Target.position);
         WantedPosition = Tr.position;
@@ -260,8 +263,6 @@ public class CameraMovement : MonoBehaviour {
         }
 
 
-        // This runs last, so the final look direction overrides the rotations from QuickShow and
-        // the intro.
         Tr.LookAt(Target.position + LookAtOffSet);
     }
 

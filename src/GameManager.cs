@@ -40,7 +40,7 @@ public class GameManager : MonoBehaviour
         // Runs before the currency is read so the unlock flags from older purchase keys are
         // written first.
         IAP_PreviousGame();
-        Gold    = PlayerPrefs.GetInt("Gold", 0);
+        Gold    = PlayerPrefs.GetInt("Cash", 0);
         Diamond = PlayerPrefs.GetInt("Diamond", 0);
 
         Txt_Gold.text = Gold.ToString();
@@ -146,7 +146,7 @@ public class GameManager : MonoBehaviour
     {
         // iD must be a valid index into RaceSlides, whose entries hold a MegaTrainFollow in their
         // children.
-        Instance.SelectedSlide = RaceSlides[iD].transform.GetComponentInChildren<MegaTrainFollow>();
+        Instance.SelectedSlide = RaceSlides[iD].transform.GetComponentInChildren<MegaTrainFollow>(true);
         Instance.IsRacing      = true;
 
         TutorialHandler.Instance.NextTutorialStage(TutorialHandler.TutorialStates.SelectRace);
@@ -265,11 +265,9 @@ public class GameManager : MonoBehaviour
 
         LastGainedGold = Amount;
 
-        // The amount goes to the "Cash" key, while the label shows the Gold field read from "Gold"
-        // in Awake.
         PlayerPrefs.SetInt("Cash", PlayerPrefs.GetInt("Cash") + Amount);
 
-        Txt_Gold.text = Gold.ToString();
+        Txt_Gold.text = PlayerPrefs.GetInt("Cash").ToString();
     }
 
     public void DoubleGoldReward()

@@ -9,6 +9,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Object = UnityEngine.Object;
@@ -21,6 +22,7 @@ namespace ScenePlayer
         readonly Dictionary<string, Type> types = new Dictionary<string, Type>(StringComparer.OrdinalIgnoreCase);
         readonly HashSet<Component> filled = new HashSet<Component>();
         readonly Dictionary<string, Object> placeholders = new Dictionary<string, Object>();
+        readonly HashSet<Tuple<object, string>> setToNone = new HashSet<Tuple<object, string>>();
         readonly TextWriter output;
 
         public SceneRunner(TextWriter output)
@@ -234,9 +236,9 @@ namespace ScenePlayer
         {
             MemberInfo m = Field(owner.GetType(), Name(part, out int index));
             object value = Read(m, owner);
-            if (value == null && create && !TypeOf(m).IsArray)
+            if (value == null && create)
             {
-                value = Activator.CreateInstance(TypeOf(m));
+                value = TypeOf(m).IsArray ? Array.CreateInstance(TypeOf(m).GetElementType(), 0) : Activator.CreateInstance(TypeOf(m));
                 Write(m, owner, value);
             }
             if (index < 0) return value;
@@ -261,6 +263,7 @@ namespace ScenePlayer
             if (index < 0)
             {
                 Write(m, owner, Parse(type, text));
+                if (Read(m, owner) == null) setToNone.Add(Tuple.Create(owner, name));
                 return;
             }
             var holder = Get(owner, name, false) as Array ?? Array.CreateInstance(type.GetElementType(), 0);
@@ -287,9 +290,10 @@ namespace ScenePlayer
             }
             if (type.IsEnum) return Enum.Parse(type, text, true);
             if (type == typeof(bool)) return bool.Parse(text);
-            if (type == typeof(Vector3) || type == typeof(Vector2) || type == typeof(Color) || type == typeof(Quaternion))
+            if (type == typeof(Vector3) || type == typeof(Vector2) || type == typeof(Color) || type == typeof(Quaternion) || type == typeof(PointerEventData))
             {
                 float[] f = text.Split(',').Select(s => float.Parse(s, Inv)).ToArray();
+                if (type == typeof(PointerEventData)) return new PointerEventData(null) { delta = new Vector2(f[0], f[1]) };
                 if (type == typeof(Vector2)) return new Vector2(f[0], f[1]);
                 if (type == typeof(Color)) return new Color(f[0], f[1], f[2], f.Length > 3 ? f[3] : 1);
                 if (type == typeof(Quaternion)) return Quaternion.Euler(f[0], f[1], f[2]);
@@ -386,7 +390,7 @@ namespace ScenePlayer
             for (Type t = owner.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(object); t = t.BaseType)
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (f.IsInitOnly || f.GetValue(owner) != null || !(f.IsPublic || f.GetCustomAttribute<SerializeField>() != null)) continue;
+                    if (f.IsInitOnly || f.GetValue(owner) != null || !(f.IsPublic || f.GetCustomAttribute<SerializeField>() != null) || setToNone.Contains(Tuple.Create(owner, f.Name))) continue;
                     if (f.GetCustomAttribute<NonSerializedAttribute>() != null) continue;
                     Type type = f.FieldType;
                     bool shown = f.GetCustomAttribute<HideInInspector>() == null;

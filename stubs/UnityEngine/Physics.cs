@@ -197,13 +197,16 @@ namespace UnityEngine
             bool hit = false;
             foreach (var box in UnityEngine.Object.FindObjectsOfType<BoxCollider>().Where(b => b.enabled && !b.isTrigger))
             {
-                Bounds b = box.bounds;
-                if (b.Contains(origin)) continue;
-                if (Slab(origin, direction, b, out float t, out Vector3 normal) && t <= best)
+                // Tested in the box's own axes, so a turned box (a ramp) gives its turned face.
+                Quaternion r = box.transform.rotation, inv = Quaternion.Inverse(r);
+                Bounds b = new Bounds(Vector3.zero, box.bounds.size);
+                Vector3 o = inv * (origin - box.bounds.center);
+                if (b.Contains(o)) continue;
+                if (Slab(o, inv * direction, b, out float t, out Vector3 normal) && t <= best)
                 {
                     best = t;
                     hit = true;
-                    hitInfo = new RaycastHit { point = origin + direction * t, normal = normal, distance = t, collider = box };
+                    hitInfo = new RaycastHit { point = origin + direction * t, normal = r * normal, distance = t, collider = box };
                 }
             }
             return hit;
