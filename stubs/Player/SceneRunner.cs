@@ -9,6 +9,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Object = UnityEngine.Object;
@@ -291,9 +292,10 @@ namespace ScenePlayer
             }
             if (type.IsEnum) return Enum.Parse(type, text, true);
             if (type == typeof(bool)) return bool.Parse(text);
-            if (type == typeof(Vector3) || type == typeof(Vector2) || type == typeof(Color) || type == typeof(Quaternion))
+            if (type == typeof(Vector3) || type == typeof(Vector2) || type == typeof(Color) || type == typeof(Quaternion) || type == typeof(PointerEventData))
             {
                 float[] f = text.Split(',').Select(s => float.Parse(s, Inv)).ToArray();
+                if (type == typeof(PointerEventData)) return new PointerEventData(null) { delta = new Vector2(f[0], f[1]) };
                 if (type == typeof(Vector2)) return new Vector2(f[0], f[1]);
                 if (type == typeof(Color)) return new Color(f[0], f[1], f[2], f.Length > 3 ? f[3] : 1);
                 if (type == typeof(Quaternion)) return Quaternion.Euler(f[0], f[1], f[2]);
