@@ -116,7 +116,10 @@ call Panel BoatPanel.SetInfoPanel RedTube
         Assert.DoesNotContain(Cams, c => c.activeSelf);
         Assert.False(pm.RollercoasterSound.activeSelf);
         foreach (Action video in new Action[] { pm.TrainVideo, pm.FerrisWheelVideo, pm.TeacupVideo, pm.SwingRide1Video, pm.SwingRide2Video, pm.WipeoutVideo, pm.RollercoasterVideo })
+        {
             video();
+            Engine.Frame();
+        }
         Assert.All(Cams, c => Assert.True(c.activeSelf));
         Assert.Equal(0, PlayerPrefs.GetInt("Cash"));
     }
@@ -136,6 +139,7 @@ call Panel BoatPanel.SetInfoPanel RedTube
         float y = body.position.y;
         Time.timeScale = 0;
         pm.FlightVideo();
+        Engine.Frame();
         Assert.Equal(1, Time.timeScale);
         Play("seconds 3");
         Assert.True(body.position.y > y + 10);
@@ -147,6 +151,7 @@ call Panel BoatPanel.SetInfoPanel RedTube
         OpenPark(40, "object Loading\nobject Menu MenuHandler Animation");
         GameObject loading = GameObject.Find("Loading");
         pm.FreeCashButton();
+        Engine.Frame();
         Assert.Equal(60, PlayerPrefs.GetInt("Cash"));
         Assert.False(loading.activeSelf);
         Assert.Equal("60", UnityEngine.Object.FindObjectOfType<MenuHandler>().Cash_Text.text);
@@ -189,6 +194,7 @@ call Panel BoatPanel.SetInfoPanel RedTube
         Assert.True(UIHandler.Instance.MENU_CoinShop.activeSelf);
         Assert.False(car.Character.activeSelf);
         car.EnterBumperCarVideoReward();
+        Engine.Frame();
         Assert.True(car.Character.activeSelf);
         Assert.Equal(1, PlayerPrefs.GetInt("BumperCarRides"));
     }

@@ -102,7 +102,9 @@ print Girl");
         ads.ShowRewardVideo(() => done++, null);
         Assert.Equal((0, true), (done, ads.IsRewardedVideoAvailable()));
         ads.ShowRewardVideo(() => done++, null);
+        Engine.Frame();
         ads.ShowRewardVideo(() => other++, null);
+        Engine.Frame();
         Assert.Equal((1, 1, true), (done, other, ads.IsRewardedVideoAvailable()));
         Assert.Equal(2, Count(Log.ToString(), "[ad] rewarded video shown"));
     }
@@ -116,11 +118,16 @@ object T Test
 object Text2 Text
 object T2 TestCode_RequestVideoReward
 set T2 TestCode_RequestVideoReward.RewardVideoText Text2
+inactive T2
 frames 1
 print RewardVideoText Text.text
 key Space
-frames 2
+frames 3
 print RewardVideoText Text.text
+call T GameObject.SetActive false
+call T2 GameObject.SetActive true
+key Space
+frames 3
 print Text2 Text.text");
         Assert.Contains("Text.text: Reward video status: \n", log);
         Assert.Equal(2, Count(log, "Text.text: Reward video status: ONCOMPLETE Reward has been given!"));
@@ -215,7 +222,7 @@ object T Text
     public void ShowRewardedVideoAdds25CashAndRefreshesTheMenu()
     {
         PlayerPrefs.SetInt("Cash", 100);
-        string log = Play("scene MainMenu\nobject Menu MenuHandler Animation" + Shop + "\ncall Shop PurchasingScript.ShowRewardedVideo\nprint Cash_Text Text.text");
+        string log = Play("scene MainMenu\nobject Menu MenuHandler Animation" + Shop + "\ncall Shop PurchasingScript.ShowRewardedVideo\nframes 1\nprint Cash_Text Text.text");
         Assert.Contains("[ad] rewarded video shown", log);
         Assert.EndsWith("Cash_Text Text.text: 125\n", log);
         Assert.Equal(125, PlayerPrefs.GetInt("Cash"));

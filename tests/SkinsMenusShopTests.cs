@@ -185,8 +185,11 @@ print Game GameManager.Paused");
 call Shop ShopHandler.BuyGoldPack_2
 call Shop ShopHandler.BuyGoldPack_1
 call Shop ShopHandler.WatchVideoForOneDiamond
+frames 1
 call Shop ShopHandler.WatchVideoForGold
-call Shop ShopHandler.WatchVideoForExtraGold");
+frames 1
+call Shop ShopHandler.WatchVideoForExtraGold
+frames 1");
         Assert.Contains("goldpack 2, 250 gold\n[sound] Audio_NotEnoughCurrency\n", log);
         Assert.Equal(new[] { 1, 275 }, Prefs("Diamond", "Cash"));
     }

@@ -112,7 +112,7 @@ trigger Player Water exit
         Assert.True(CameraMovement.Instance.enabled && !SmoothFollow.Instance.enabled);
         Assert.Equal(0f, AudioManager.Instance.Audio_WaterSplashLoop.volume);
         Assert.Equal("4", UIHandler.Instance.MENU_SlideFinished.GetComponent<SlideFinishedMenu>().score.text);
-        Play("call UI/Finished SlideFinishedMenu.MoreCash");
+        Play("call UI/Finished SlideFinishedMenu.MoreCash\nframes 1");
         Assert.Equal(11, PlayerPrefs.GetInt("Cash"));
         Assert.Equal(1, PlayerPrefs.GetInt("RateNowInt"));
 

@@ -121,6 +121,7 @@ trigger Player Stand/120 exit
 trigger Player Red/RedStand
 print RewardVideoBoatUnlock
 call Player PlayerManager.WatchAdForBoat
+frames 1
 print Info_Text Text.text
 call Player PlayerManager.Select_Tube
 seconds 3.5
@@ -218,6 +219,7 @@ print Info_Text Text.text
 call Player PlayerManager.On_UnlockSlide_Btn
 print iap
 call Player PlayerManager.FreeCashButton
+frames 1
 print Video_Panel
 print Cash_Text Text.text");
         Assert.Equal(0, PlayerPrefs.GetInt("Track3"));

@@ -1,6 +1,7 @@
 // Stands in for the Google Mobile Ads SDK (GoogleMobileAds.Api); its two event-arg classes sit in
 // src/GoogleMobileAds/Api. An ad loads at once when requested and stays loaded until shown.
-// Showing the rewarded video raises OnAdRewarded, then OnAdClosed; an interstitial show is logged.
+// Showing the rewarded video raises OnAdRewarded, then OnAdClosed, the next frame; an interstitial
+// show is logged.
 using System;
 using UnityEngine;
 
@@ -51,8 +52,25 @@ namespace GoogleMobileAds.Api
                 return;
             loaded = false;
             Debug.Log("[ad] rewarded video shown");
+            // The SDK reports the reward and the close once the video has played: here, the next frame.
+            new GameObject("RewardedVideo").AddComponent<VideoPlayback>().ad = this;
+        }
+
+        internal void Finish()
+        {
             OnAdRewarded?.Invoke(this, new Reward { Type = "reward", Amount = 1 });
             OnAdClosed?.Invoke(this, EventArgs.Empty);
+        }
+    }
+
+    class VideoPlayback : MonoBehaviour
+    {
+        internal RewardBasedVideoAd ad;
+
+        void Update()
+        {
+            Destroy(gameObject);
+            ad.Finish();
         }
     }
 
