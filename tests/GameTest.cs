@@ -21,11 +21,11 @@ public abstract class GameTest : IDisposable
     protected GameTest()
     {
         Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", Path.Combine(Path.GetTempPath(), "waterpark-tests"));
-        // Each test is a new launch: static references, events and flags start empty.
+        // Each test is a new launch: static references, events, store connections and flags start empty.
         foreach (var type in typeof(GameManager).Assembly.GetTypes().Concat(typeof(Engine).Assembly.GetTypes()))
             foreach (var f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
                 if (!f.IsInitOnly && !f.IsLiteral && !type.ContainsGenericParameters
-                    && (typeof(UnityEngine.Object).IsAssignableFrom(f.FieldType) || typeof(Delegate).IsAssignableFrom(f.FieldType) || f.FieldType == typeof(bool)))
+                    && (typeof(UnityEngine.Object).IsAssignableFrom(f.FieldType) || typeof(Delegate).IsAssignableFrom(f.FieldType) || f.FieldType.IsInterface || f.FieldType == typeof(bool)))
                     f.SetValue(null, f.FieldType == typeof(bool) ? false : null);
         Area730.Notifications.AndroidNotifications.scheduled.Clear();
         PhotonNetwork.room = new Room();

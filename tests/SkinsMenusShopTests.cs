@@ -49,7 +49,6 @@ frames 1
     public SkinsMenusShopTests()
     {
         PlayerPrefs.SetInt("TutorialDone", 1);
-        CG_IAP_Controller.m_StoreController = null;
     }
 
     [Fact]
