@@ -243,8 +243,8 @@ namespace UnityEngine
         public static void ReportTrigger(GameObject a, GameObject b, bool exit)
         {
             string message = exit ? "OnTriggerExit" : "OnTriggerEnter";
-            Engine.SendToAll(a, message, ColliderOf(b));
-            Engine.SendToAll(b, message, ColliderOf(a));
+            Engine.SendToAll(a, message, ColliderOf(b, true));
+            Engine.SendToAll(b, message, ColliderOf(a, true));
         }
 
         /// <summary>The physics engine reporting that two objects collided at a relative speed.</summary>
@@ -255,9 +255,16 @@ namespace UnityEngine
             Engine.SendToAll(b, "OnCollisionEnter", new Collision { collider = ColliderOf(a), relativeVelocity = (a.transform.position - b.transform.position).normalized * speed, contacts = new[] { new ContactPoint { point = point } } });
         }
 
-        static Collider ColliderOf(GameObject go)
+        /// <summary>The object's collider; one without gets a box, a trigger box when it met as a trigger.</summary>
+        static Collider ColliderOf(GameObject go, bool trigger = false)
         {
-            return go.GetComponent<Collider>() ?? go.AddComponent<BoxCollider>();
+            Collider c = go.GetComponent<Collider>();
+            if (c == null)
+            {
+                c = go.AddComponent<BoxCollider>();
+                c.isTrigger = trigger;
+            }
+            return c;
         }
     }
 }
