@@ -30,7 +30,6 @@ namespace UnityEngine
             public MonoBehaviour owner;
             public string method;
             public double at;
-            public float repeat;
         }
 
         /// <summary>While true, new objects wait for Wake(), as the objects of a scene being loaded do.</summary>
@@ -63,8 +62,6 @@ namespace UnityEngine
 
         /// <summary>Every live object of the scene, Resources prefabs included, in creation order.</summary>
         public static IEnumerable<GameObject> AllObjects() { return objects.Where(g => !g.destroyed).ToList(); }
-
-        public static IEnumerable<MonoBehaviour> Behaviours() { return behaviours.Where(b => !b.destroyed).ToList(); }
 
         internal static void Register(GameObject go) { objects.Add(go); }
 
@@ -306,7 +303,6 @@ namespace UnityEngine
                 }
                 co.wait = y;
                 if (y is WaitForSeconds ws) co.resumeAt = Time.timeAsDouble + ws.seconds;
-                else if (y is WaitForSecondsRealtime wr) co.resumeAt = Time.unscaledTimeAsDouble + wr.seconds;
                 return;
             }
             co.done = true;
@@ -319,7 +315,6 @@ namespace UnityEngine
             if (y is WaitForEndOfFrame) return false;
             if (co.steppedFrame == Time.frameCount) return false;
             if (y is WaitForSeconds) return Time.timeAsDouble + 1e-6 >= co.resumeAt;
-            if (y is WaitForSecondsRealtime) return Time.unscaledTimeAsDouble + 1e-6 >= co.resumeAt;
             if (y is Coroutine other) return other.done;
             return true;
         }
@@ -359,9 +354,9 @@ namespace UnityEngine
 
         // ---- Invoke ----
 
-        internal static void AddInvoke(MonoBehaviour owner, string method, float time, float repeat)
+        internal static void AddInvoke(MonoBehaviour owner, string method, float time)
         {
-            invokes.Add(new Invocation { owner = owner, method = method, at = Time.timeAsDouble + time, repeat = repeat });
+            invokes.Add(new Invocation { owner = owner, method = method, at = Time.timeAsDouble + time });
         }
 
         internal static void CancelInvoke(MonoBehaviour owner, string method)
@@ -380,8 +375,7 @@ namespace UnityEngine
             {
                 if (inv.owner.destroyed) { invokes.Remove(inv); continue; }
                 if (Time.timeAsDouble + 1e-6 < inv.at) continue;
-                if (inv.repeat > 0) inv.at += inv.repeat;
-                else invokes.Remove(inv);
+                invokes.Remove(inv);
                 if (inv.owner.gameObject.activeInHierarchy) Send(inv.owner, inv.method);
             }
         }

@@ -22,7 +22,6 @@ namespace UnityEngine
         public Vector2 position { get; set; }
         public Vector2 deltaPosition { get; set; }
         public TouchPhase phase { get; set; }
-        public int tapCount { get; set; }
     }
 
     public static class Input
@@ -64,12 +63,8 @@ namespace UnityEngine
 
         public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
         public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
-        public static bool GetKey(KeyCode key) { return down.Contains(key); }
-        public static bool GetButtonDown(string name) { return false; }
-        public static bool anyKeyDown { get { return down.Count > 0; } }
 
         public static float GetAxis(string name) { return axes.TryGetValue(name, out float v) ? v : 0; }
-        public static float GetAxisRaw(string name) { float v = GetAxis(name); return v > 0 ? 1 : v < 0 ? -1 : 0; }
 
         public static int touchCount { get { return frameTouches.Length; } }
         public static Touch[] touches { get { return frameTouches.ToArray(); } }
@@ -77,8 +72,5 @@ namespace UnityEngine
 
         public static Vector3 mousePosition { get; private set; }
         public static bool GetMouseButton(int button) { return frameTouches.Any(t => t.phase != TouchPhase.Ended && t.phase != TouchPhase.Canceled); }
-        public static bool GetMouseButtonDown(int button) { return frameTouches.Any(t => t.phase == TouchPhase.Began); }
-        public static bool GetMouseButtonUp(int button) { return frameTouches.Any(t => t.phase == TouchPhase.Ended); }
-        public static bool multiTouchEnabled { get; set; }
     }
 }

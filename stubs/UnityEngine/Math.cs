@@ -72,12 +72,6 @@ namespace UnityEngine
         public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { t = Mathf.Clamp01(t); return a + (b - a) * t; }
         public static Vector3 LerpUnclamped(Vector3 a, Vector3 b, float t) { return a + (b - a) * t; }
         public static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
-        public static Vector3 ClampMagnitude(Vector3 v, float max) { return v.sqrMagnitude > max * max ? v.normalized * max : v; }
-        public static Vector3 ProjectOnPlane(Vector3 v, Vector3 n)
-        {
-            float s = Dot(n, n);
-            return s < 1e-10f ? v : v - n * (Dot(v, n) / s);
-        }
 
         public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDelta)
         {
@@ -258,7 +252,6 @@ namespace UnityEngine
         public const float PI = (float)Math.PI;
         public const float Deg2Rad = PI / 180f;
         public const float Rad2Deg = 180f / PI;
-        public const float Infinity = float.PositiveInfinity;
         public const float NegativeInfinity = float.NegativeInfinity;
 
         public static float Abs(float f) { return Math.Abs(f); }
@@ -275,8 +268,6 @@ namespace UnityEngine
         public static int Max(int a, int b) { return a > b ? a : b; }
         public static float Sign(float f) { return f >= 0 ? 1 : -1; }
         public static int RoundToInt(float f) { return (int)Math.Round(f, MidpointRounding.ToEven); }
-        public static int FloorToInt(float f) { return (int)Math.Floor(f); }
-        public static int CeilToInt(float f) { return (int)Math.Ceiling(f); }
         public static float Round(float f) { return (float)Math.Round(f, MidpointRounding.ToEven); }
         public static float Floor(float f) { return (float)Math.Floor(f); }
         public static float Clamp(float v, float min, float max) { return v < min ? min : v > max ? max : v; }
@@ -301,16 +292,6 @@ namespace UnityEngine
         public static float LerpAngle(float a, float b, float t)
         {
             return a + DeltaAngle(a, b) * Clamp01(t);
-        }
-
-        public static float SmoothDamp(float current, float target, ref float velocity, float smoothTime)
-        {
-            smoothTime = Max(0.0001f, smoothTime);
-            float omega = 2f / smoothTime, x = omega * Time.deltaTime;
-            float exp = 1f / (1f + x + 0.48f * x * x + 0.235f * x * x * x);
-            float change = current - target, temp = (velocity + omega * change) * Time.deltaTime;
-            velocity = (velocity - omega * temp) * exp;
-            return target + (change + temp) * exp;
         }
     }
 
@@ -352,15 +333,6 @@ namespace UnityEngine
         public bool Contains(Vector2 p) { return p.x >= x && p.x < x + width && p.y >= y && p.y < y + height; }
     }
 
-    public struct Ray
-    {
-        public Vector3 origin, direction;
-
-        public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
-
-        public Vector3 GetPoint(float distance) { return origin + direction * distance; }
-    }
-
     public struct Plane
     {
         public Vector3 normal;
@@ -372,15 +344,6 @@ namespace UnityEngine
             distance = -Vector3.Dot(normal, inPoint);
         }
 
-        public bool GetSide(Vector3 point) { return Vector3.Dot(normal, point) + distance > 0; }
         public float GetDistanceToPoint(Vector3 point) { return Vector3.Dot(normal, point) + distance; }
-
-        public bool Raycast(Ray ray, out float enter)
-        {
-            float vdot = Vector3.Dot(ray.direction, normal), ndot = -Vector3.Dot(ray.origin, normal) - distance;
-            if (Math.Abs(vdot) < 1e-6f) { enter = 0; return false; }
-            enter = ndot / vdot;
-            return enter > 0;
-        }
     }
 }

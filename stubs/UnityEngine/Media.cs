@@ -11,12 +11,6 @@ namespace UnityEngine
         public float length { get; set; } = 1;
     }
 
-    public class AudioListener : Behaviour
-    {
-        public static float volume { get; set; } = 1;
-        public static bool pause { get; set; }
-    }
-
     public class AudioSource : Behaviour
     {
         float startedAt;
@@ -27,9 +21,6 @@ namespace UnityEngine
         public float pitch { get; set; } = 1;
         public bool loop { get; set; }
         public bool mute { get; set; }
-        public bool playOnAwake { get; set; } = true;
-        public float spatialBlend { get; set; }
-        public Audio.AudioMixerGroup outputAudioMixerGroup { get; set; }
         public float time { get { return playing ? Time.time - startedAt : 0; } set { startedAt = Time.time - value; } }
 
         /// <summary>True while the clip runs: until its length has passed, or until stopped when looping.</summary>
@@ -45,14 +36,10 @@ namespace UnityEngine
             Heard(clip);
         }
         public void Play(ulong delay) { Play(); }
-        public void PlayDelayed(float delay) { Play(); }
         public void Stop() { playing = false; }
         public void Pause() { playing = false; }
-        public void UnPause() { playing = clip != null; }
         public void PlayOneShot(AudioClip shot) { PlayOneShot(shot, 1); }
         public void PlayOneShot(AudioClip shot, float volumeScale) { Heard(shot); }
-
-        public static void PlayClipAtPoint(AudioClip clip, Vector3 position) { Debug.Log("[sound] " + (clip == null ? "none" : clip.name)); }
 
         void Heard(AudioClip played)
         {
@@ -62,14 +49,6 @@ namespace UnityEngine
         }
     }
 
-    public class RuntimeAnimatorController : Object { }
-
-    public struct AnimatorStateInfo
-    {
-        public float normalizedTime { get; set; }
-        public bool IsName(string name) { return false; }
-    }
-
     public class Animator : Behaviour
     {
         readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
@@ -77,8 +56,6 @@ namespace UnityEngine
 
         public float speed { get; set; } = 1;
         public Avatar avatar { get; set; }
-        public RuntimeAnimatorController runtimeAnimatorController { get; set; }
-        public bool applyRootMotion { get; set; }
 
         /// <summary>The last state played or trigger set.</summary>
         public string lastPlayed { get; private set; }
@@ -89,14 +66,9 @@ namespace UnityEngine
             lastPlayed = name;
             Debug.Log("[anim] " + this.name + ": " + name);
         }
-        public void ResetTrigger(string name) { triggers.Remove(name); }
-        public bool IsTriggerSet(string name) { return triggers.Contains(name); }
         public void SetBool(string name, bool value) { parameters[name] = value; }
-        public bool GetBool(string name) { return parameters.TryGetValue(name, out var v) && v is bool b && b; }
         public void SetFloat(string name, float value) { parameters[name] = value; }
         public float GetFloat(string name) { return parameters.TryGetValue(name, out var v) && v is float f ? f : 0; }
-        public void SetInteger(string name, int value) { parameters[name] = value; }
-        public int GetInteger(string name) { return parameters.TryGetValue(name, out var v) && v is int i ? i : 0; }
         public void Play(string stateName) { Play(stateName, -1, 0); }
         public void Play(string stateName, int layer) { Play(stateName, layer, 0); }
         public void Play(string stateName, int layer, float normalizedTime)
@@ -105,8 +77,6 @@ namespace UnityEngine
             Debug.Log("[anim] " + name + ": " + stateName);
         }
         public void CrossFade(string stateName, float duration) { Play(stateName); }
-        public void Rebind() { parameters.Clear(); triggers.Clear(); }
-        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) { return new AnimatorStateInfo(); }
     }
 
     public class AnimationClip : Object
@@ -114,32 +84,14 @@ namespace UnityEngine
         public float length { get; set; } = 1;
     }
 
-    public class AnimationState
-    {
-        public float time { get; set; }
-        public float speed { get; set; } = 1;
-        public float normalizedTime { get; set; }
-    }
-
     public class Animation : Behaviour
     {
-        readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
         float startedAt;
 
         public AnimationClip clip { get; set; }
-        public bool playAutomatically { get; set; } = true;
 
         /// <summary>The name of the clip played last.</summary>
         public string lastPlayed { get; private set; }
-
-        public AnimationState this[string name]
-        {
-            get
-            {
-                if (!states.TryGetValue(name, out var s)) states[name] = s = new AnimationState();
-                return s;
-            }
-        }
 
         public bool isPlaying { get { return lastPlayed != null && Time.time - startedAt < (clip == null ? 1 : clip.length); } }
         public bool IsPlaying(string name) { return lastPlayed == name && isPlaying; }
@@ -160,9 +112,7 @@ namespace UnityEngine
         public void Rewind()
         {
             startedAt = Time.time;
-            foreach (var s in states.Values) s.time = 0;
         }
-        public void Sample() { }
     }
 
     public class ParticleSystem : Component
@@ -170,7 +120,6 @@ namespace UnityEngine
         bool playing;
 
         public bool isPlaying { get { return playing; } }
-        public bool isStopped { get { return !playing; } }
 
         public void Play() { Play(true); }
         public void Play(bool withChildren)
@@ -182,7 +131,6 @@ namespace UnityEngine
         public void Stop(bool withChildren) { playing = false; }
         public void Pause() { playing = false; }
         public void Clear() { }
-        public void Emit(int count) { Debug.Log("[particles] " + name + " x" + count); }
     }
 
     /// <summary>Reads a local file or file:// address at once.</summary>
@@ -204,7 +152,6 @@ namespace UnityEngine
 
 namespace UnityEngine.Audio
 {
-    public class AudioMixerGroup : Object { }
 
     public class AudioMixer : Object
     {

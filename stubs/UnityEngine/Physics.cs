@@ -10,26 +10,13 @@ namespace UnityEngine
 {
     public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
 
-    [Flags]
-    public enum RigidbodyConstraints { None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64, FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126 }
-
-    public enum CollisionDetectionMode { Discrete, Continuous, ContinuousDynamic }
-
-    public enum RigidbodyInterpolation { None, Interpolate, Extrapolate }
-
     public class Rigidbody : Component
     {
         public Vector3 velocity { get; set; }
-        public Vector3 angularVelocity { get; set; }
         public float mass { get; set; } = 1;
         public float drag { get; set; }
-        public float angularDrag { get; set; } = 0.05f;
         public bool useGravity { get; set; } = true;
         public bool isKinematic { get; set; }
-        public bool freezeRotation { get; set; }
-        public RigidbodyConstraints constraints { get; set; }
-        public CollisionDetectionMode collisionDetectionMode { get; set; }
-        public RigidbodyInterpolation interpolation { get; set; }
         public Vector3 position { get { return transform.position; } set { transform.position = value; } }
         public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
 
@@ -47,12 +34,7 @@ namespace UnityEngine
             }
         }
         public void AddForce(float x, float y, float z) { AddForce(new Vector3(x, y, z)); }
-        public void AddRelativeForce(Vector3 force, ForceMode mode = ForceMode.Force) { AddForce(transform.TransformDirection(force), mode); }
-        public void AddTorque(Vector3 torque, ForceMode mode = ForceMode.Force) { }
         public void MovePosition(Vector3 p) { transform.position = p; }
-        public void MoveRotation(Quaternion r) { transform.rotation = r; }
-        public void Sleep() { velocity = Vector3.zero; }
-        public void WakeUp() { }
 
         internal void Integrate(float dt)
         {
@@ -96,12 +78,7 @@ namespace UnityEngine
         }
     }
 
-    public class PhysicMaterial : Object
-    {
-        public float dynamicFriction { get; set; } = 0.6f;
-        public float staticFriction { get; set; } = 0.6f;
-        public float bounciness { get; set; }
-    }
+    public class PhysicMaterial : Object { }
 
     public class Collider : Component
     {
@@ -129,24 +106,12 @@ namespace UnityEngine
         static Vector3 Abs(Vector3 v) { return new Vector3(Math.Abs(v.x), Math.Abs(v.y), Math.Abs(v.z)); }
     }
 
-    public class SphereCollider : Collider
-    {
-        public Vector3 center { get; set; }
-        public float radius { get; set; } = 0.5f;
-        public override Bounds bounds { get { return new Bounds(transform.TransformPoint(center), Vector3.one * radius * 2); } }
-    }
-
     public class CapsuleCollider : Collider
     {
         public Vector3 center { get; set; }
         public float radius { get; set; } = 0.5f;
         public float height { get; set; } = 2;
         public override Bounds bounds { get { return new Bounds(transform.TransformPoint(center), new Vector3(radius * 2, height, radius * 2)); } }
-    }
-
-    public class MeshCollider : Collider
-    {
-        public bool convex { get; set; }
     }
 
     public struct ContactPoint
@@ -188,7 +153,6 @@ namespace UnityEngine
 
         public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance) { return Raycast(origin, direction, out _, maxDistance); }
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo) { return Raycast(origin, direction, out hitInfo, float.PositiveInfinity); }
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity) { return Raycast(ray.origin, ray.direction, out hitInfo, maxDistance); }
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask = -1)
         {
             hitInfo = default(RaycastHit);

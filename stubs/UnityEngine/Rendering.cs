@@ -13,12 +13,8 @@ namespace UnityEngine
     {
         public virtual int width { get; set; } = 1;
         public virtual int height { get; set; } = 1;
-        public FilterMode filterMode { get; set; }
-        public TextureWrapMode wrapMode { get; set; }
     }
 
-    public enum FilterMode { Point, Bilinear, Trilinear }
-    public enum TextureWrapMode { Repeat, Clamp }
     public enum TextureFormat { Alpha8, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
     public enum RenderTextureFormat { ARGB32, Depth, ARGBHalf, Default = 7 }
 
@@ -44,8 +40,6 @@ namespace UnityEngine
         {
             if (x >= 0 && y >= 0 && x < width && y < height) pixels[y * width + x] = c;
         }
-        public Color[] GetPixels() { return (Color[])pixels.Clone(); }
-        public void SetPixels(Color[] colors) { pixels = (Color[])colors.Clone(); }
         public void Apply() { }
 
         /// <summary>Copies from the active RenderTexture, or from the screen, into this texture.</summary>
@@ -151,27 +145,18 @@ namespace UnityEngine
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return new Sprite { texture = texture, name = texture.name }; }
     }
 
-    public class Shader : Object
-    {
-        public static Shader Find(string name) { return new Shader { name = name }; }
-    }
-
     public class Material : Object
     {
         readonly System.Collections.Generic.Dictionary<string, object> values = new System.Collections.Generic.Dictionary<string, object>();
 
         public Material() { }
-        public Material(Shader shader) { this.shader = shader; }
         public Material(Material source)
         {
             name = source.name;
-            shader = source.shader;
             foreach (var p in source.values) values[p.Key] = p.Value;
         }
 
-        public Shader shader { get; set; }
         public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
-        public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
         public Vector2 mainTextureOffset { get { return GetTextureOffset("_MainTex"); } set { SetTextureOffset("_MainTex", value); } }
 
         public Color GetColor(string property) { return values.TryGetValue(property, out var v) ? (Color)v : Color.white; }
@@ -191,7 +176,6 @@ namespace UnityEngine
         bool instanced;
 
         public bool enabled { get { return enabled_; } set { enabled_ = value; } }
-        public bool isVisible { get { return enabled_ && gameObject.activeInHierarchy; } }
         public Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
         public int sortingOrder { get; set; }
 
@@ -200,7 +184,6 @@ namespace UnityEngine
             get { return shared.Length > 0 ? shared[0] : null; }
             set { shared = new[] { value }; instanced = false; }
         }
-        public Material[] sharedMaterials { get { return shared; } set { shared = value; instanced = false; } }
 
         /// <summary>The renderer's own copy of its material, made on first use as Unity does.</summary>
         public Material material
@@ -235,7 +218,6 @@ namespace UnityEngine
     {
         public Sprite sprite { get; set; }
         public Color color { get; set; } = Color.white;
-        public bool flipX { get; set; }
     }
 
     public class Mesh : Object
@@ -254,32 +236,22 @@ namespace UnityEngine
     [Flags]
     public enum DepthTextureMode { None = 0, Depth = 1, DepthNormals = 2, MotionVectors = 4 }
 
-    public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
-
     public class Camera : Behaviour
     {
         public float fieldOfView { get; set; } = 60;
-        public float nearClipPlane { get; set; } = 0.3f;
-        public float farClipPlane { get; set; } = 1000;
         public float depth { get; set; }
         public bool orthographic { get; set; }
         public float orthographicSize { get; set; } = 5;
         public Color backgroundColor { get; set; } = new Color(0.19f, 0.3f, 0.47f, 0);
-        public CameraClearFlags clearFlags { get; set; } = CameraClearFlags.Skybox;
-        public int cullingMask { get; set; } = -1;
         public DepthTextureMode depthTextureMode { get; set; }
         public RenderTexture targetTexture { get; set; }
         public float aspect { get { return (float)Screen.width / Screen.height; } }
-        public int pixelWidth { get { return Screen.width; } }
-        public int pixelHeight { get { return Screen.height; } }
 
         /// <summary>The first enabled camera tagged MainCamera.</summary>
         public static Camera main
         {
             get { return FindObjectsOfType<Camera>().FirstOrDefault(c => c.enabled && c.CompareTag("MainCamera")); }
         }
-
-        public static Camera[] allCameras { get { return FindObjectsOfType<Camera>().Where(c => c.enabled).ToArray(); } }
 
         internal static Color Background()
         {
@@ -298,42 +270,14 @@ namespace UnityEngine
             float scale = orthographic ? half / orthographicSize : half / (Mathf.Abs(l.z) < 1e-5f ? 1e-5f : l.z) / (float)Math.Tan(fieldOfView * Mathf.Deg2Rad / 2);
             return new Vector3(Screen.width / 2f + l.x * scale, half + l.y * scale, l.z);
         }
-
-        public Vector3 WorldToViewportPoint(Vector3 p)
-        {
-            Vector3 s = WorldToScreenPoint(p);
-            return new Vector3(s.x / Screen.width, s.y / Screen.height, s.z);
-        }
-
-        public Ray ScreenPointToRay(Vector3 s)
-        {
-            float half = Screen.height / 2f, t = (float)Math.Tan(fieldOfView * Mathf.Deg2Rad / 2);
-            Vector3 d = new Vector3((s.x - Screen.width / 2f) / half * t, (s.y - half) / half * t, 1);
-            return new Ray(transform.position, transform.rotation * d);
-        }
     }
-
-    public enum FogMode { Linear = 1, Exponential = 2, ExponentialSquared = 3 }
 
     public static class RenderSettings
     {
         public static bool fog { get; set; }
         public static Color fogColor { get; set; } = Color.gray;
-        public static float fogDensity { get; set; } = 0.01f;
         public static float fogStartDistance { get; set; }
         public static float fogEndDistance { get; set; } = 300;
-        public static FogMode fogMode { get; set; } = FogMode.ExponentialSquared;
-        public static Color ambientLight { get; set; } = Color.gray;
-        public static Material skybox { get; set; }
-    }
-
-    public enum LightType { Spot, Directional, Point }
-
-    public class Light : Behaviour
-    {
-        public Color color { get; set; } = Color.white;
-        public float intensity { get; set; } = 1;
-        public LightType type { get; set; } = LightType.Directional;
     }
 }
 

@@ -13,14 +13,11 @@ namespace UnityEngine
     {
         /// <summary>Unscaled seconds per frame; the player program may set it.</summary>
         public static float frameStep = 1f / 60f;
-        internal static double timeAsDouble, unscaledTimeAsDouble;
+        internal static double timeAsDouble;
 
         public static float timeScale { get; set; } = 1;
         public static float deltaTime { get; private set; }
-        public static float unscaledDeltaTime { get; private set; }
         public static float time { get { return (float)timeAsDouble; } }
-        public static float unscaledTime { get { return (float)unscaledTimeAsDouble; } }
-        public static float realtimeSinceStartup { get { return (float)unscaledTimeAsDouble; } }
         public static float fixedTime { get; internal set; }
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static int frameCount { get; private set; }
@@ -28,26 +25,22 @@ namespace UnityEngine
         internal static void Reset()
         {
             timeScale = 1;
-            deltaTime = unscaledDeltaTime = fixedTime = 0;
-            timeAsDouble = unscaledTimeAsDouble = 0;
+            deltaTime = fixedTime = 0;
+            timeAsDouble = 0;
             frameCount = 0;
         }
 
         internal static void Advance()
         {
             frameCount++;
-            unscaledDeltaTime = frameStep;
             deltaTime = frameStep * timeScale;
             timeAsDouble += deltaTime;
-            unscaledTimeAsDouble += frameStep;
         }
     }
 
     public static class Random
     {
         static System.Random rng = new System.Random(0);
-
-        public static void InitState(int seed) { rng = new System.Random(seed); }
 
         /// <summary>Whole numbers from min up to, not including, max.</summary>
         public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }
@@ -56,23 +49,6 @@ namespace UnityEngine
         public static float Range(float min, float max) { return min + (float)rng.NextDouble() * (max - min); }
 
         public static float value { get { return (float)rng.NextDouble(); } }
-        public static Vector2 insideUnitCircle
-        {
-            get
-            {
-                float a = Range(0, Mathf.PI * 2), r = Mathf.Sqrt(value);
-                return new Vector2(Mathf.Cos(a) * r, Mathf.Sin(a) * r);
-            }
-        }
-        public static Vector3 insideUnitSphere
-        {
-            get
-            {
-                Vector3 v;
-                do v = new Vector3(Range(-1f, 1f), Range(-1f, 1f), Range(-1f, 1f)); while (v.sqrMagnitude > 1);
-                return v;
-            }
-        }
     }
 
     public static class Debug
@@ -80,15 +56,12 @@ namespace UnityEngine
         public static void Log(object message) { Console.WriteLine(message); }
         public static void LogWarning(object message) { Console.WriteLine(message); }
         public static void LogError(object message) { Console.WriteLine(message); }
-        public static void LogFormat(string format, params object[] args) { Console.WriteLine(format, args); }
 
         public static void LogException(Exception e)
         {
             string at = (e.StackTrace ?? "").Split('\n').Select(l => l.Trim()).FirstOrDefault(l => l.Length > 0) ?? "";
             Console.WriteLine(e.GetType().Name + ": " + e.Message + (at.Length > 0 ? " (" + at + ")" : ""));
         }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
     }
 
     public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android, LinuxPlayer, LinuxEditor }
@@ -99,10 +72,6 @@ namespace UnityEngine
     {
         public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
         public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
-        public static bool isEditor { get { return false; } }
-        public static bool isMobilePlatform { get { return false; } }
-        public static int targetFrameRate { get; set; } = -1;
-        public static bool runInBackground { get; set; }
         public static string version { get { return "1.0"; } }
 
         /// <summary>The folder of saved data: $UNITY_PERSISTENT_DATA_PATH, else a folder of the user's.</summary>
@@ -132,21 +101,12 @@ namespace UnityEngine
         public static int loadedLevel { get { return SceneManagement.SceneManager.GetActiveScene().buildIndex; } }
         public static void LoadLevel(string name) { SceneManagement.SceneManager.LoadScene(name); }
         public static void LoadLevel(int index) { SceneManagement.SceneManager.LoadScene(index); }
-        public static void OpenURL(string url) { Debug.Log("[url] " + url); }
-        public static void Quit() { Debug.Log("[quit]"); }
     }
 
     public static class Screen
     {
         public static int width { get; set; } = 1920;
         public static int height { get; set; } = 1080;
-        public static float dpi { get { return 160; } }
-        public static int sleepTimeout { get; set; }
-    }
-
-    public static class SleepTimeout
-    {
-        public const int NeverSleep = -1;
     }
 
     public static class SystemInfo
@@ -161,7 +121,6 @@ namespace UnityEngine
                 return Convert.ToHexString(hash).ToLowerInvariant();
             }
         }
-        public static string deviceModel { get { return "Linux"; } }
     }
 
     public static class PlayerPrefs
@@ -201,7 +160,6 @@ namespace UnityEngine
         public static string GetString(string key) { return GetString(key, ""); }
         public static string GetString(string key, string defaultValue) { return Values.TryGetValue(key, out var v) && v is string s ? s : defaultValue; }
         public static bool HasKey(string key) { return Values.ContainsKey(key); }
-        public static void DeleteKey(string key) { Values.Remove(key); }
 
         /// <summary>Forgets every entry; the file is emptied on the next Save.</summary>
         public static void DeleteAll() { values = new Dictionary<string, object>(); }
@@ -215,9 +173,6 @@ namespace UnityEngine
                 (p.Value is int ? "i" : p.Value is float ? "f" : "s") + "\t" + Uri.EscapeDataString(p.Key) + "\t"
                 + Uri.EscapeDataString(Convert.ToString(p.Value, CultureInfo.InvariantCulture))));
         }
-
-        /// <summary>Forgets what is in memory so the next read comes from the file, as on a new launch.</summary>
-        public static void Reload() { values = null; }
     }
 
     public static class Resources
@@ -245,6 +200,5 @@ namespace UnityEngine
             return a is GameObject go && typeof(Component).IsAssignableFrom(typeof(T)) ? (T)(Object)go.GetComponent(typeof(T)) : null;
         }
         public static Object Load(string path, Type type) { return Load(path); }
-        public static void UnloadUnusedAssets() { }
     }
 }

@@ -50,7 +50,6 @@ namespace UnityEngine
         public Transform parent { get { return parent_; } set { SetParent(value, true); } }
         public Transform root { get { return parent_ == null ? this : parent_.root; } }
         public int childCount { get { return children.Count; } }
-        public bool hasChanged { get; set; }
 
         public void SetParent(Transform p) { SetParent(p, true); }
         public void SetParent(Transform p, bool worldPositionStays)
@@ -74,23 +73,11 @@ namespace UnityEngine
         }
 
         public Transform GetChild(int index) { return children[index]; }
-        public int GetSiblingIndex() { return parent_ == null ? 0 : parent_.children.IndexOf(this); }
         public void SetSiblingIndex(int index)
         {
             if (parent_ == null) return;
             parent_.children.Remove(this);
             parent_.children.Insert(Mathf.Clamp(index, 0, parent_.children.Count), this);
-        }
-        public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
-        public void SetAsFirstSibling() { SetSiblingIndex(0); }
-        public bool IsChildOf(Transform p)
-        {
-            for (Transform t = this; t != null; t = t.parent_) if (t == (object)p) return true;
-            return false;
-        }
-        public void DetachChildren()
-        {
-            foreach (var c in children.ToArray()) c.SetParent(null);
         }
 
         /// <summary>Finds a child by name, or a descendant by a path of names; inactive ones too.</summary>
@@ -106,7 +93,6 @@ namespace UnityEngine
             }
             return t;
         }
-        public Transform FindChild(string path) { return Find(path); }
 
         public IEnumerator GetEnumerator() { return new List<Transform>(children).GetEnumerator(); }
 
@@ -122,7 +108,6 @@ namespace UnityEngine
         public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
         public Vector3 TransformDirection(float x, float y, float z) { return rotation * new Vector3(x, y, z); }
         public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
-        public Vector3 TransformVector(Vector3 v) { return rotation * Vector3.Scale(lossyScale, v); }
 
         public void Translate(Vector3 t) { Translate(t, Space.Self); }
         public void Translate(Vector3 t, Space relativeTo) { position += relativeTo == Space.Self ? TransformDirection(t) : t; }
@@ -167,9 +152,6 @@ namespace UnityEngine
     public sealed class RectTransform : Transform
     {
         public Vector2 sizeDelta { get; set; } = new Vector2(100, 100);
-        public Vector2 anchoredPosition { get { return localPosition; } set { localPosition = new Vector3(value.x, value.y, localPosition.z); } }
-        public Vector2 anchorMin { get; set; } = new Vector2(0.5f, 0.5f);
-        public Vector2 anchorMax { get; set; } = new Vector2(0.5f, 0.5f);
         public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
         public Rect rect { get { return new Rect(-sizeDelta.x * pivot.x, -sizeDelta.y * pivot.y, sizeDelta.x, sizeDelta.y); } }
     }
