@@ -27,7 +27,8 @@ public class CaptainManager : MonoBehaviour
                     foreach (SelectedCaptain Item in FindObjectsOfType<SelectedCaptain>())
                     {
                         Item.CheckSale();
-                        Item.SetStats();
+                        if (Item.gameObject == MHO.buttons[PlayerPrefs.GetInt("SelectedCaptain")])
+                            Item.SetStats();
                     }
                     CMH.BuyBtn.SetActive(false);
                     CMH.Play.SetActive(true);

@@ -94,7 +94,7 @@ seconds 1
     public void ACaptainAddsItsStatsToTheBoatAndIsBoughtWithBubbles()
     {
         PlayerPrefs.SetInt("Bubbles", 14);
-        string cards = string.Concat(new[] { "Shrimp", "Clownfish" }.Select((n, i) => $@"
+        string cards = string.Concat(new[] { "Shrimp", "Clownfish", "SeaTurtle" }.Select((n, i) => $@"
 set GH GameHandlerOnline.Captains[{i}].name {n}
 object C{i} Image TweenHandler DOTweenAnimation SelectedCaptain
 object C{i}/Locked Image
@@ -122,7 +122,7 @@ object Shop
 inactive Shop
 set Mgr CaptainManager.shop Shop" + cards + @"
 object MHO MenuHandlerOnline
-set MHO MenuHandlerOnline.buttons C0;C1
+set MHO MenuHandlerOnline.buttons C0;C1;C2
 frames 2
 call C0 SelectedCaptain.SetCaptain
 call C1 SelectedCaptain.SetCaptain
@@ -142,6 +142,7 @@ print CBuy");
         Play("call Mgr CaptainManager.BuyCaptain 0");
         Assert.Equal(1, PlayerPrefs.GetInt("UnlockedCaptain_1"));
         Assert.Equal(5, PlayerPrefs.GetInt("Bubbles"));
+        Assert.Equal(0.7f, PlayerPrefs.GetFloat("roundSpeed"), 3);
         Assert.False(GameObject.Find("C1").transform.Find("Locked").gameObject.activeSelf);
         Assert.True(Active("Play"));
     }
