@@ -600,7 +600,7 @@ public class PurchasingScript : MonoBehaviour, IStoreListener
 
     void OnWatchVideo()
     {
-        PlayerPrefs.SetInt("Cash", PlayerPrefs.GetInt("Cash") + 25);
+        PlayerManager.Player_Cash += 25;
         FirebaseManager.Instance.EarnCash("cash_shop", 25, "rewarded_video");
 
         if (Application.loadedLevelName == "MainMenu")

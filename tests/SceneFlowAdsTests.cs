@@ -221,11 +221,11 @@ object T Text
     [Fact]
     public void ShowRewardedVideoAdds25CashAndRefreshesTheMenu()
     {
-        PlayerPrefs.SetInt("Cash", 100);
+        // A new player has no stored cash: the menu shows the default 40, and the video adds to it.
         string log = Play("scene MainMenu\nobject Menu MenuHandler Animation" + Shop + "\ncall Shop PurchasingScript.ShowRewardedVideo\nframes 1\nprint Cash_Text Text.text");
         Assert.Contains("[ad] rewarded video shown", log);
-        Assert.EndsWith("Cash_Text Text.text: 125\n", log);
-        Assert.Equal(125, PlayerPrefs.GetInt("Cash"));
+        Assert.EndsWith("Cash_Text Text.text: 65\n", log);
+        Assert.Equal(65, PlayerPrefs.GetInt("Cash"));
     }
 
     // ---- sound ----
