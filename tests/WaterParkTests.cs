@@ -169,6 +169,17 @@ seconds 0.2");
     }
 
     [Fact]
+    public void WalkingIntoTheRunningLiftAgainDoesNotStartItTwice()
+    {
+        string log = Play(Park + Slides + @"
+trigger Player Station/Elevator_System
+seconds 1
+trigger Player Station/Elevator_System
+seconds 3");
+        Assert.Single(log.Split('\n'), line => line == "[anim] Elevator_System: Elevator_Up");
+    }
+
+    [Fact]
     public void AnUnlockedSlideRidesTheChosenTubeDownAndTheTubeReturnsToItsStart()
     {
         string log = Play(Park + Slides + GoUp + @"

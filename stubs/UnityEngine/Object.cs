@@ -98,13 +98,24 @@ namespace UnityEngine
             return go;
         }
 
-        /// <summary>Copies the serialized fields (public or [SerializeField]) as Unity does.</summary>
+        /// <summary>
+        /// Copies the serialized fields (public or [SerializeField]) as Unity does; an engine
+        /// component (rigidbody, collider, renderer, UI...) keeps all its own settings too.
+        /// </summary>
         internal static void CopyFields(object from, object to, Dictionary<object, object> map)
         {
+            bool engine = from is Component && from.GetType().Namespace?.StartsWith("UnityEngine") == true;
             for (Type type = from.GetType(); type != null && type != typeof(Component) && type != typeof(Object); type = type.BaseType)
                 foreach (var f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if (Serialized(f))
+                    if (Serialized(f) || engine && type != typeof(MonoBehaviour) && Setting(f))
                         f.SetValue(to, CopyValue(f.GetValue(from), map));
+        }
+
+        /// <summary>A value, text, object reference or array; events and lookups stay the clone's own.</summary>
+        static bool Setting(FieldInfo f)
+        {
+            Type t = f.FieldType;
+            return !f.IsInitOnly && (t.IsValueType || t == typeof(string) || t.IsArray || typeof(Object).IsAssignableFrom(t));
         }
 
         internal static bool Serialized(FieldInfo f)

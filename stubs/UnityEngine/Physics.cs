@@ -2,7 +2,7 @@
 // gravity, kinematic) integrated once per frame, a falling body coming to rest on top of a
 // BoxCollider, Physics.Raycast against enabled BoxColliders (boxes holding the ray's origin are
 // skipped), and the collider types. Triggers and collisions reach scripts when the player program
-// reports them (Physics.ReportTrigger / ReportCollision).
+// reports them (Physics.ReportTrigger / ReportCollision) and both colliders are enabled and active.
 using System;
 using System.Linq;
 
@@ -206,18 +206,25 @@ namespace UnityEngine
         /// <summary>The physics engine reporting that two objects' colliders met as triggers (or parted).</summary>
         public static void ReportTrigger(GameObject a, GameObject b, bool exit)
         {
+            Collider ca = ColliderOf(a, true), cb = ColliderOf(b, true);
+            if (!Meets(ca) || !Meets(cb)) return;
             string message = exit ? "OnTriggerExit" : "OnTriggerEnter";
-            Engine.SendToAll(a, message, ColliderOf(b, true));
-            Engine.SendToAll(b, message, ColliderOf(a, true));
+            Engine.SendToAll(a, message, cb);
+            Engine.SendToAll(b, message, ca);
         }
 
         /// <summary>The physics engine reporting that two objects collided at a relative speed.</summary>
         public static void ReportCollision(GameObject a, GameObject b, float speed)
         {
+            Collider ca = ColliderOf(a), cb = ColliderOf(b);
+            if (!Meets(ca) || !Meets(cb)) return;
             Vector3 point = (a.transform.position + b.transform.position) * 0.5f;
-            Engine.SendToAll(a, "OnCollisionEnter", new Collision { collider = ColliderOf(b), relativeVelocity = (b.transform.position - a.transform.position).normalized * speed, contacts = new[] { new ContactPoint { point = point } } });
-            Engine.SendToAll(b, "OnCollisionEnter", new Collision { collider = ColliderOf(a), relativeVelocity = (a.transform.position - b.transform.position).normalized * speed, contacts = new[] { new ContactPoint { point = point } } });
+            Engine.SendToAll(a, "OnCollisionEnter", new Collision { collider = cb, relativeVelocity = (b.transform.position - a.transform.position).normalized * speed, contacts = new[] { new ContactPoint { point = point } } });
+            Engine.SendToAll(b, "OnCollisionEnter", new Collision { collider = ca, relativeVelocity = (a.transform.position - b.transform.position).normalized * speed, contacts = new[] { new ContactPoint { point = point } } });
         }
+
+        /// <summary>A disabled collider, or one on an inactive object, meets nothing.</summary>
+        static bool Meets(Collider c) { return c.enabled && c.gameObject.activeInHierarchy; }
 
         /// <summary>The object's collider; one without gets a box, a trigger box when it met as a trigger.</summary>
         static Collider ColliderOf(GameObject go, bool trigger = false)
