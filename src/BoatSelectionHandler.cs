@@ -47,11 +47,11 @@ public class BoatSelectionHandler : MonoBehaviour {
     /// menu state is written.
     /// </summary>
     void LateStart () {
-        // Any button whose label matches a boat name stores that boat, so with many buttons the
-        // last match in the scene wins.
+        // A button whose label matches a boat name takes that boat's index; the saved selection
+        // is left as it is.
         foreach (SkinBoat _boat in FindObjectOfType<GameHandlerOnline> ().Boats) {
             if (_boat.name.ToString () == nameTxt.text) {
-                SelectCaptain (_boat.name);
+                currentBoat = (int) _boat.name;
 
             }
         }

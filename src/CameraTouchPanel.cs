@@ -67,7 +67,7 @@ public class CameraTouchPanel : MonoBehaviour, IPointerDownHandler, IPointerUpHa
     protected virtual void Update()
     {
         // Exponential decay: with drag 50 and a 0.02 s frame the force loses all of itself, and
-        // larger frames flip its sign.
-        _dragForce -= DragForce * Time.deltaTime * drag;
+        // larger frames lose no more than that.
+        _dragForce -= DragForce * Mathf.Clamp01(Time.deltaTime * drag);
     }
 }

@@ -44,6 +44,7 @@ public class GameManager : MonoBehaviour
         Diamond = PlayerPrefs.GetInt("Diamond", 0);
 
         Txt_Gold.text = Gold.ToString();
+        Txt_Diamond.text = Diamond.ToString();
     }
 
     private void Start()
@@ -255,8 +256,8 @@ public class GameManager : MonoBehaviour
         if (Amount <= 0)
         {
             // Only spending (zero or negative Amount) reaches this check. Example: Amount -10
-            // compares Cash with -30, so the shop opens only when Cash is below -30.
-            if (PlayerPrefs.GetInt("Cash") < (Amount + Amount + Amount))
+            // opens the shop when Cash is below 10.
+            if (PlayerPrefs.GetInt("Cash") < -Amount)
             {
                 UIHandler.Instance.ShowCoinShop();
                 return;

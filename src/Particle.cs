@@ -76,7 +76,7 @@ public class Particle : MonoBehaviour
             {
                 SpeedFloat = Speed / 20;
             }
-            Tr.Translate(Tr.up * (SpeedFloat * 100) * Time.deltaTime);
+            Tr.Translate(Vector3.up * (SpeedFloat * 100) * Time.deltaTime);
             // Particles without a target fall with growing speed instead of homing.
             if (Target == null)
             {

@@ -207,6 +207,7 @@ public class PlayerController : MonoBehaviour {
                 Grounded = true;
 
                 CanAirJump = true;
+                AirJumpReady = false;
                 AirJumpTimer = 0f;
 
                 if (MainCollider.material != PM_Movement)

@@ -175,7 +175,7 @@ public class PlayerManager : MonoBehaviour
     {
         if (PlayerPrefs.GetInt("FirstTime", 0) == 0)
         {
-            PlayerPrefs.GetInt("FirstTime", 1);
+            PlayerPrefs.SetInt("FirstTime", 1);
             PlayerPrefs.SetInt("YellowTube", 1);
             PlayerPrefs.SetInt("Track1", 1);
             PlayerPrefs.SetInt("Track2", 1);

@@ -24,7 +24,7 @@ public class SelectedCaptain : MonoBehaviour {
         locked = transform.Find("Locked").GetComponent<Image>();
         foreach (var skinCaptain in FindObjectOfType<GameHandlerOnline>().Captains) {
             if (skinCaptain.name.ToString() == nameTxt.text) {
-                SelectCaptain(skinCaptain.name);
+                currentCaptain = (int) skinCaptain.name;
             }
         }
 
@@ -142,7 +142,7 @@ public class SelectedCaptain : MonoBehaviour {
         // Read back so currentCaptain always matches the saved value, even when no case matched.
         currentCaptain = PlayerPrefs.GetInt("SelectedCaptain");
         CheckSale();
-        // Reported on every selection, including the ones made in Start.
+        // Reported on every selection.
         FirebaseManager.Instance.OnlineCaptainSelection(PlayerPrefs.GetInt("SelectedCaptain"));
     }
 }

@@ -56,11 +56,16 @@ public class ShareHandler : MonoBehaviour {
     }
 
     public IEnumerator DoShareTextAndVideo() {
-        string videoPath = Application.streamingAssetsPath + "/StreamingAssets/small_1_1.mp4";
+        string videoPath = Application.streamingAssetsPath + "/small_1_1.mp4";
         WWW data = new WWW(videoPath);
 
         while (!data.isDone) {
             yield return null;
+        }
+
+        if (!string.IsNullOrEmpty(data.error)) {
+            Debug.LogError(data.error);
+            yield break;
         }
 
         string filename = Application.persistentDataPath + "/small_1_1.mp4";
@@ -96,6 +101,9 @@ public class ShareHandler : MonoBehaviour {
 
         byte[] imageBytes = tex2d.EncodeToPNG();
         File.WriteAllBytes(name, imageBytes);
+        tex.Release();
+        Destroy(screenImage);
+        Destroy(tex2d);
 
         // Logs one Firebase "Social" event per saved screenshot.
         Firebase.Analytics.FirebaseAnalytics.LogEvent("Social", new Firebase.Analytics.Parameter[] {

@@ -90,13 +90,12 @@ public class SkinsHandler : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Loops to Skins.Length but guards on CurrentArray.Length, so with Characters current,
-	/// characters beyond the boat count are never hidden or relabelled.
+	/// Hides and relabels every item of the current array.
 	/// </summary>
 	public void DisableAllSkins()
 	{
 		//hide all
-		for (int i = 0; i < Skins.Length; i++) {
+		for (int i = 0; i < CurrentArray.Length; i++) {
 			if (i < CurrentArray.Length) {
 				CurrentArray[i].Hide();
 				if (PlayerPrefs.GetInt(PlayerprefName + "Unlocked_" + i) == 1) {

@@ -249,6 +249,7 @@ public class TrainMiniGameController : MonoBehaviour
      {
          Debug.LogError("The ad was skipped/failed");    
          Loading_Panel.SetActive(false);
+         panelReward.SetActive(true);
     }
 
     public void RewardVideoSuccess()
@@ -316,7 +317,7 @@ public class TrainMiniGameController : MonoBehaviour
         // Cash is added to the running PlayerPrefs total, so each call pays the current score
         // again.
         PlayerPrefs.SetInt("Cash", coins + (score / 2));
-        FirebaseManager.Instance.EarnCash("train_mini_game_winning",  coins + (score / 2),"free");
+        FirebaseManager.Instance.EarnCash("train_mini_game_winning",  score / 2,"free");
     }
     
     public void RestartMiniGame()

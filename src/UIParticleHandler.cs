@@ -60,7 +60,7 @@ public class UIParticleHandler : MonoBehaviour
 					Particles[CurrentParticle].img.sprite = Puzzle;
 				}
 				//Rotation
-				Particles[CurrentParticle].Tr.Rotate(0, 0, (StepAngle * (CurrentParticle + 1)) + Random.Range(-10, 10));
+				Particles[CurrentParticle].Tr.Rotate(0, 0, (StepAngle * (i + 1)) + Random.Range(-10, 10));
 				//Enable
 				Particles[CurrentParticle].gameObject.SetActive(true);
 				CurrentParticle++;

@@ -50,6 +50,8 @@ public class VideoAdHandler : MonoBehaviour
 	{
 		CG_MediationHandler.Instance.rewardBasedVideo.OnAdRewarded -= OnVideoCompleted;
 		CG_MediationHandler.Instance.rewardBasedVideo.OnAdClosed -= OnVideoClosed;
+		// Closed before the reward: the fail callback runs (after a reward it is already cleared).
+		OnVideoFailed (null);
 		// Requests the next ad after closing so a later show can find one loaded.
 		CG_MediationHandler.Instance.RequestRewardBasedVideo ();
         print("VideAdhandler: -OnVideoCompleted");

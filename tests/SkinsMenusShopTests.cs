@@ -83,6 +83,8 @@ print Boat0");
         Assert.EndsWith("[sound] Audio_NotEnoughCurrency\nHideAllMenus\nMENU_CoinShop: active\n", log);
         Assert.Equal(99, PlayerPrefs.GetInt("Cash"));
         Assert.False(PlayerPrefs.HasKey("CharacterUnlocked_1"));
+        Play("call Game GameManager.AddGold -60\ncall Game GameManager.DoubleGoldReward");
+        Assert.Equal(39, PlayerPrefs.GetInt("Cash"));
     }
 
     [Fact]
@@ -98,16 +100,19 @@ print Boat0");
     [Fact]
     public void ACharacterIsAnsweredUnpaidByTheStoreAndBoughtWithGoldBecomesThePlayers()
     {
-        string log = Play(Race + @"
+        PlayerPrefs.SetInt("CharacterUnlocked_3", 1);
+        string log = Play(Race.Replace("frames 1", "object Char3 Animator\nset Skins SkinsHandler.Characters[3].Go Char3\nframes 1") + @"
 call UI UIHandler.ShowMenuChooseCharacter
+call Skins SkinsHandler.TryUnlockItem 3
 call Skins SkinsHandler.TryUnlockItem 1
 call Skins SkinsHandler.PurchaseWithIAPSelectedItem
 call Game GameManager.AddGold 100
 call Skins SkinsHandler.PurchaseWithGoldSelectedItem
 print Player PlayerController.CharacterAnimator
-print Char0");
+print Char0
+print Char3");
         Assert.Contains("[purchase] char_male_1 unpaid\nOnPurchaseFailed", log);
-        Assert.EndsWith("CharacterAnimator: Char1\nChar0: inactive\n", log);
+        Assert.EndsWith("CharacterAnimator: Char1\nChar0: inactive\nChar3: inactive\n", log);
         Assert.Equal(new[] { 0, 1, 1 }, Prefs("Cash", "CharacterUnlocked_1", "SelectedCharacter"));
     }
 
@@ -246,7 +251,7 @@ frames 1");
         Assert.Equal(new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G' }, File.ReadAllBytes(png).Take(4));
         Assert.Equal(1, PlayerPrefs.GetInt("ScreenshotsTaken"));
         Assert.Contains("[analytics] Social Share=Present with screenshot", log);
-        Assert.Equal(File.ReadAllBytes(Application.streamingAssetsPath + "/StreamingAssets/small_1_1.mp4"), File.ReadAllBytes(video));
+        Assert.Equal(File.ReadAllBytes(Application.streamingAssetsPath + "/small_1_1.mp4"), File.ReadAllBytes(video));
         Assert.NotEmpty(File.ReadAllBytes(video));
     }
 }

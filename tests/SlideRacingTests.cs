@@ -188,6 +188,8 @@ seconds 1");
         Assert.False(P.Grounded);
         log = Play("frames 30\ncall Player PlayerController.Jump");
         Assert.Equal(2, Count(log, "[anim] Model: Jump"));
+        log = Play("seconds 3\ncall Player PlayerController.Jump\nseconds 3\ncall Player PlayerController.Jump\nframes 3\ncall Player PlayerController.Jump");
+        Assert.Equal(4, Count(log, "[anim] Model: Jump"));
         Assert.Contains("[sound] JumpSnd", log);
     }
 
@@ -321,5 +323,8 @@ frames 1");
         Assert.True(force.x > 0 && force.y > 0);
         Play("frames 1");
         Assert.True(Object.FindObjectOfType<CameraTouchPanel>().DragForce.x < force.x / 2);
+        Time.timeScale = 2;
+        Play("call Panel CameraTouchPanel.OnDrag 192,108\nframes 1");
+        Assert.True(Object.FindObjectOfType<CameraTouchPanel>().DragForce.x >= 0);
     }
 }
