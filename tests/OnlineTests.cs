@@ -43,7 +43,7 @@ seconds 1
     {
         string log = Play(Boats + "print B1/Locked\nprint B0/Locked\nprint BuyBtn/Price Text.text");
         Assert.Equal(1, PlayerPrefs.GetInt("SelectedBoat"));
-        Assert.Single(log.Split("online_boat_selection").Skip(1));
+        Assert.Equal(1, log.Split("online_boat_selection").Length - 1);
         Assert.Equal("1", PlayerPrefs.GetString("TM_activeTank"));
         Transform b0 = GameObject.Find("B0").transform, b1 = GameObject.Find("B1").transform;
         Assert.True((b1.position - new Vector3(1440, 734.4f, 0)).magnitude < 0.01f);
