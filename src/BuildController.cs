@@ -37,7 +37,7 @@ public class BuildController : MonoBehaviour
     /// Heading quadrant, always 1 to 4. SwitchXZ(true) steps 1→2→3→4→1 and SwitchXZ(false) steps
     /// the other way. Each Place method uses it to pick the offset direction and the yaw.
     /// </summary>
-    int test = 1;
+    int heading = 1;
 
     [Header("Controll button's")]
     public GameObject Player;
@@ -76,7 +76,7 @@ public class BuildController : MonoBehaviour
     void Start()
     {
         lastTrack.Add(startTrack);
-        test = 1;     
+        heading = 1;     
         CloseAllButtons();
         
     }
@@ -394,7 +394,7 @@ public class BuildController : MonoBehaviour
         if (lastTrack[lastTrack.Count-1].gameObject.name.Contains("HighStraight"))
         {
 
-            switch (test)
+            switch (heading)
             {
                 case 1:
                     // After a HighStraight the pipe is placed 1.8 lower and 7.82 ahead along the
@@ -429,7 +429,7 @@ public class BuildController : MonoBehaviour
         if (lastTrack[lastTrack.Count - 1].gameObject.name.Contains("PipeTrack"))
         {
 
-            switch (test)
+            switch (heading)
             {
                 case 1:
                     // Pipe after pipe is placed on the same level, 5 units along the heading.
@@ -461,7 +461,7 @@ public class BuildController : MonoBehaviour
 
         if (lastTrack[lastTrack.Count - 1].gameObject.name.Contains("StraightRight"))
         {
-            switch (test)
+            switch (heading)
             {
                 case 1:
                     // After a turn piece the new pipe is moved both ahead and sideways, because
@@ -493,7 +493,7 @@ public class BuildController : MonoBehaviour
         }
         if (lastTrack[lastTrack.Count - 1].gameObject.name.Contains("StraightLeft"))
         {
-            switch (test)
+            switch (heading)
             {
                 case 1:
                     // Here -transform.up * -0.10f raises the pipe by 0.10 instead of lowering it.
@@ -532,7 +532,7 @@ public class BuildController : MonoBehaviour
 
         if (lastTrack[lastTrack.Count - 1].gameObject.name.Contains("StraightLow"))
         {
-            switch (test)
+            switch (heading)
             {
                 case 1:
                     temp = lastTrack[lastTrack.Count - 1].transform.position + -transform.up * 1.25f + transform.forward * 3.5f;
@@ -585,7 +585,7 @@ public class BuildController : MonoBehaviour
     {
         if (lastTrack[lastTrack.Count - 1].gameObject.name.Contains("PipeTrack"))
         {
-            switch (test)
+            switch (heading)
             {
                 case 1:
                     temp = lastTrack[lastTrack.Count - 1].transform.position + -transform.up * 0 + transform.forward * 2; // Current + offset
@@ -615,7 +615,7 @@ public class BuildController : MonoBehaviour
 
         if(lastTrack[lastTrack.Count - 1].gameObject.name.Contains("HighStraight(Clone)"))
         {
-            switch (test)
+            switch (heading)
             {
                 case 1:
                     temp = lastTrack[lastTrack.Count - 1].transform.position + -transform.up * 1.8f + transform.forward * 5.2f; // Current + offset
@@ -652,7 +652,7 @@ public class BuildController : MonoBehaviour
     {
         if (lastTrack[lastTrack.Count - 1].gameObject.name.Contains("PipeTrack"))
         {
-            switch (test)
+            switch (heading)
             {
                 case 1:
                     temp = lastTrack[lastTrack.Count - 1].transform.position + -transform.up*0 + transform.forward * 2; // Current + offset
@@ -696,7 +696,7 @@ public class BuildController : MonoBehaviour
     {
         if (lastTrack[lastTrack.Count - 1].gameObject.name.Contains("PipeTrack"))
         {
-            switch (test)
+            switch (heading)
             {
                 case 1:
                     temp = lastTrack[lastTrack.Count - 1].transform.position + -transform.up * 0 + transform.forward * 2; // Current + offset
@@ -737,18 +737,18 @@ public class BuildController : MonoBehaviour
     {
         if (right)
         {
-            test++;
-            if (test >= 5)
+            heading++;
+            if (heading >= 5)
             {
-                test = 1;
+                heading = 1;
             }
         }
         else
         {
-            test--;
-            if (test == 0)
+            heading--;
+            if (heading == 0)
             {
-                test = 4;
+                heading = 4;
             }
         }
     }
