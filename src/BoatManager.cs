@@ -131,7 +131,7 @@ public class BoatManager : MonoBehaviour
                 if (PlayerPrefs.GetInt("Bubbles") >= 5)
                 {
                     PlayerPrefs.SetInt("Bubbles", PlayerPrefs.GetInt("Bubbles") - 5);
-                    PlayerPrefs.SetInt((topBoat + "speed").ToString(), TopBoatSpeedStatCheck + 5);
+                    PlayerPrefs.SetInt(topBoat + "speed", TopBoatSpeedStatCheck + 5);
                 }
                 else
                 {
@@ -154,7 +154,7 @@ public class BoatManager : MonoBehaviour
                 if (PlayerPrefs.GetInt("Bubbles") >= 5)
                 {
                     PlayerPrefs.SetInt("Bubbles", PlayerPrefs.GetInt("Bubbles") - 5);
-                    PlayerPrefs.SetInt((topBoat + "firerate").ToString(), TopBoatFireRateStatCheck + 5);
+                    PlayerPrefs.SetInt(topBoat + "firerate", TopBoatFireRateStatCheck + 5);
 
                 }
                 else
@@ -177,7 +177,7 @@ public class BoatManager : MonoBehaviour
                 if (PlayerPrefs.GetInt("Bubbles") >= 5)
                 {
                     PlayerPrefs.SetInt("Bubbles", PlayerPrefs.GetInt("Bubbles") - 5);
-                    PlayerPrefs.SetInt((topBoat + "health").ToString(), TopBoatHealthStatCheck + 5);
+                    PlayerPrefs.SetInt(topBoat + "health", TopBoatHealthStatCheck + 5);
                 }
                 else
                 {

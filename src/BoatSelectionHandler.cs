@@ -77,7 +77,7 @@ public class BoatSelectionHandler : MonoBehaviour {
             locked.gameObject.SetActive (true);
             BMH.BuyBtn.gameObject.SetActive (true);
             // The price is read from the Boats entry at the selected index, so Boats must be
-            // ordered the same way as the indices in SelectCaptain.
+            // ordered the same way as the indices in SelectBoat.
             BMH.BuyBtn.transform.Find ("Price").GetComponent<Text> ().text = FindObjectOfType<GameHandlerOnline>().Boats[PlayerPrefs.GetInt ("SelectedBoat")].bubblesPrice.ToString();
             BMH.Play.SetActive (false);
             BMH.SpeedBtn.gameObject.SetActive (false);
@@ -92,9 +92,9 @@ public class BoatSelectionHandler : MonoBehaviour {
                 if (currentBoat == PlayerPrefs.GetInt ("SelectedBoat")) {
                     // Upgrade levels are stored per boat under keys like "3speed", "3firerate" and
                     // "3health".
-                    float speedUpgrade = PlayerPrefs.GetInt ((((PlayerPrefs.GetInt ("SelectedBoat")).ToString () + "speed").ToString ()));
-                    float firerateUpgrade = PlayerPrefs.GetInt ((((PlayerPrefs.GetInt ("SelectedBoat")).ToString () + "firerate").ToString ()));
-                    float healthUpgrade = PlayerPrefs.GetInt ((((PlayerPrefs.GetInt ("SelectedBoat")).ToString () + "health").ToString ()));
+                    float speedUpgrade = PlayerPrefs.GetInt (PlayerPrefs.GetInt ("SelectedBoat") + "speed");
+                    float firerateUpgrade = PlayerPrefs.GetInt (PlayerPrefs.GetInt ("SelectedBoat") + "firerate");
+                    float healthUpgrade = PlayerPrefs.GetInt (PlayerPrefs.GetInt ("SelectedBoat") + "health");
 
                     // Stats and upgrade levels are percentages mapped onto a 0..1 fill. Example:
                     // speed 60 plus upgrade 10 gives 0.70.
@@ -140,7 +140,7 @@ public class BoatSelectionHandler : MonoBehaviour {
     public void SetCaptain () {
         foreach (SkinBoat _boat in FindObjectOfType<GameHandlerOnline> ().Boats) {
             if (_boat.name.ToString () == nameTxt.text) {
-                SelectCaptain (_boat.name);
+                SelectBoat (_boat.name);
 
             }
         }
@@ -176,8 +176,8 @@ public class BoatSelectionHandler : MonoBehaviour {
     /// The index written here is the key for unlocks, upgrades and the Boats price lookup; an
     /// unlisted name leaves the previous selection.
     /// </summary>
-    private void SelectCaptain (BoatNames boats) {
-        switch (boats) {
+    private void SelectBoat (BoatNames boat) {
+        switch (boat) {
             case BoatNames.Row:
                 PlayerPrefs.SetInt ("SelectedBoat", 0);
                 break;
