@@ -996,13 +996,13 @@ public class PlayerManager : MonoBehaviour
 		Buy_Button.gameObject.SetActive(false);
 		// As at the stand, the tube name is the price. Cash is checked before any write, so a
 		// failed check changes nothing except opening the shop.
-		int player_cash = int.Parse(Current_Tube_Name);
-		if (Player_Cash >= player_cash)
+		int tube_price = int.Parse(Current_Tube_Name);
+		if (Player_Cash >= tube_price)
 		{
-			FirebaseManager.Instance.SpendCash("attraction_slide", player_cash);
+			FirebaseManager.Instance.SpendCash("attraction_slide", tube_price);
 
 			// Deducted before the unlock flag is written, so both go to PlayerPrefs in one call.
-			Player_Cash -= player_cash;
+			Player_Cash -= tube_price;
 			PlayerPrefs.SetInt(Current_Tube_Tag, 1);
 			Selected_Tube_tag = Current_Tube_Tag;
 			Selected_Tube_name = Current_Tube_Name;
