@@ -384,8 +384,8 @@ public class PlayerManager : MonoBehaviour
             // whether to offer SELECT right away.
             isClose = true;
             SoundManager.Instance.Play_Elevator_Sound();
-            Current_Tube_Tag = other.tag.ToString();
-            Current_Tube_Name = other.name.ToString();
+            Current_Tube_Tag = other.tag;
+            Current_Tube_Name = other.name;
             // tempMat records the material of the tube last approached. It becomes Current_Mat
             // only after a successful buy or video unlock.
             tempMat = R1;
@@ -412,8 +412,8 @@ public class PlayerManager : MonoBehaviour
         {
             isClose = true;
             SoundManager.Instance.Play_Elevator_Sound();
-            Current_Tube_Tag = other.tag.ToString();
-            Current_Tube_Name = other.name.ToString();
+            Current_Tube_Tag = other.tag;
+            Current_Tube_Name = other.name;
             tempMat = R2;
             if (Check_Lock_State(other.tag))
             {
@@ -431,7 +431,7 @@ public class PlayerManager : MonoBehaviour
                 // The price is the stand object's name parsed as an integer; for example, a stand
                 // named "130" costs 130. A name that is not numeric makes int.Parse throw and ends
                 // this trigger call.
-                Current_Price = int.Parse(other.name.ToString());
+                Current_Price = int.Parse(other.name);
 
 
             }
@@ -440,8 +440,8 @@ public class PlayerManager : MonoBehaviour
         {
             isClose = true;
             SoundManager.Instance.Play_Elevator_Sound();
-            Current_Tube_Tag = other.tag.ToString();
-            Current_Tube_Name = other.name.ToString();
+            Current_Tube_Tag = other.tag;
+            Current_Tube_Name = other.name;
             tempMat = Y1;
             if (Check_Lock_State(other.tag))
             {
@@ -456,7 +456,7 @@ public class PlayerManager : MonoBehaviour
                 Game_Play_Controller.GetComponent<GamePlayController>().Show_Vdeo_Panel();
                 string tube_name = "Unlock this for " + other.name;
                 Show_Info_Anim(tube_name);
-                Current_Price = int.Parse(other.name.ToString());
+                Current_Price = int.Parse(other.name);
 
 
             }
@@ -465,8 +465,8 @@ public class PlayerManager : MonoBehaviour
         {
             isClose = true;
             SoundManager.Instance.Play_Elevator_Sound();
-            Current_Tube_Tag = other.tag.ToString();
-            Current_Tube_Name = other.name.ToString();
+            Current_Tube_Tag = other.tag;
+            Current_Tube_Name = other.name;
             // The slime boat has no material to set, so tempMat is left as it was.
             if (Check_Lock_State(other.tag))
             {
@@ -488,8 +488,8 @@ public class PlayerManager : MonoBehaviour
         {
             isClose = true;
             SoundManager.Instance.Play_Elevator_Sound();
-            Current_Tube_Tag = other.tag.ToString();
-            Current_Tube_Name = other.name.ToString();
+            Current_Tube_Tag = other.tag;
+            Current_Tube_Name = other.name;
             tempMat = Y2;
             if (Check_Lock_State(other.tag))
             {
@@ -504,7 +504,7 @@ public class PlayerManager : MonoBehaviour
                 Game_Play_Controller.GetComponent<GamePlayController>().Show_Vdeo_Panel();
                 string tube_name = "Unlock this for " + other.name;
                 Show_Info_Anim(tube_name);
-                Current_Price = int.Parse(other.name.ToString());
+                Current_Price = int.Parse(other.name);
 
 
             }
@@ -513,8 +513,8 @@ public class PlayerManager : MonoBehaviour
         {
             isClose = true;
             SoundManager.Instance.Play_Elevator_Sound();
-            Current_Tube_Tag = other.tag.ToString();
-            Current_Tube_Name = other.name.ToString();
+            Current_Tube_Tag = other.tag;
+            Current_Tube_Name = other.name;
             tempMat = B1;
             if (Check_Lock_State(other.tag))
             {
@@ -534,8 +534,8 @@ public class PlayerManager : MonoBehaviour
         {
             isClose = true;
             SoundManager.Instance.Play_Elevator_Sound();
-            Current_Tube_Tag = other.tag.ToString();
-            Current_Tube_Name = other.name.ToString();
+            Current_Tube_Tag = other.tag;
+            Current_Tube_Name = other.name;
             tempMat = B2;
             if (Check_Lock_State(other.tag))
             {
@@ -550,7 +550,7 @@ public class PlayerManager : MonoBehaviour
                 Game_Play_Controller.GetComponent<GamePlayController>().Show_Vdeo_Panel();
                 string tube_name = "Unlock this for " + other.name;
                 Show_Info_Anim(tube_name);
-                Current_Price = int.Parse(other.name.ToString());
+                Current_Price = int.Parse(other.name);
 
 
             }
