@@ -75,13 +75,9 @@ public class NotificationsHandler : MonoBehaviour
         // Cancels any earlier notification with the same ID so only one is scheduled per slot.
         CancelNotification(ID);
 
-        int     id      = ID;
-        string  title   = Title;
-        string  text    = Body;
-
         // Splits whole seconds into hours, minutes and seconds. Example: 3725 gives 1 h, 2 min, 5
         // s.
-        int seconds     = (int)Mathf.Abs((float)Seconds);
+        int seconds     = Mathf.Abs(Seconds);
         int minutes     = 0;
         int hours       = 0;
 
@@ -100,8 +96,8 @@ public class NotificationsHandler : MonoBehaviour
         System.TimeSpan delay = new System.TimeSpan(hours, minutes, seconds);
 
         NotificationBuilder builder = new NotificationBuilder(
-            id, title, text);
-        builder.setTicker(title)
+            ID, Title, Body);
+        builder.setTicker(Title)
             .setDelay(delay)
             .setAutoCancel(true)
             .setGroup(Group);
