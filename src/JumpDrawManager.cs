@@ -27,7 +27,7 @@ public class JumpDrawManager : MonoBehaviour
     public float jumpheight = 800;
     public GameObject btnJump;
     bool done2;
-    bool done4, done5;
+    bool tutorialShown, done5;
     public Image nextDrawing;
     public RawImage currentDrawing;
     public Image currentDrawingImg;
@@ -48,7 +48,7 @@ public class JumpDrawManager : MonoBehaviour
     public AudioClip pling, plingFail, jumpSucceed, jumpFail;
     float timer = 2f;
     float timerTxt = 2f;
-    bool done3 = true;
+    bool canStopDrawing = true;
     int levelindex = -1;
     public int faal = 0;
 
@@ -84,7 +84,7 @@ public class JumpDrawManager : MonoBehaviour
     {
         btnJump.SetActive(true);
         nextDrawing.gameObject.SetActive(false);
-        done3 = false;
+        canStopDrawing = false;
     }
 
     public void ShowGameOverScreen()
@@ -113,21 +113,21 @@ public class JumpDrawManager : MonoBehaviour
             bigText.gameObject.SetActive(false);
         }
 
-        // Below 110 the drawing stops and the jump button returns. done3 makes this run once per
-        // descent. The player must climb back to 110.1 to re-arm it, and that small gap stops it
-        // toggling around one height.
+        // Below 110 the drawing stops and the jump button returns. canStopDrawing makes this run
+        // once per descent. The player must climb back to 110.1 to re-arm it, and that small gap
+        // stops it toggling around one height.
         if (player.transform.position.y <= 110f)
         {
-            if (done3)
+            if (canStopDrawing)
             {
                 StopDrawing();
             }
         }
         if (player.transform.position.y >= 110.1f)
         {
-            if (!done3)
+            if (!canStopDrawing)
             {
-                done3 = true;
+                canStopDrawing = true;
             }
         }
     }
@@ -337,10 +337,10 @@ public class JumpDrawManager : MonoBehaviour
             }
 
             // On a first-ever run (highscore 0), the first shape is forced to easy[0] and the
-            // tutorial is shown. done4 limits this to once per scene load.
-            if (PlayerPrefs.GetInt("divehs") == 0 && !done4)
+            // tutorial is shown. tutorialShown limits this to once per scene load.
+            if (PlayerPrefs.GetInt("divehs") == 0 && !tutorialShown)
             {
-                done4 = true;
+                tutorialShown = true;
                 thisRoundNiceImg[0] = easyImg[0];
                 thisRound[0] = easy[0];
                 tutorial.SetActive(true);
