@@ -82,10 +82,10 @@ public class BumperCar : MonoBehaviour
             // Not enough cash: opens the coin shop and turns cam2 off now and again after the
             // frame ends.
             FindObjectOfType<UIHandler>().ShowCoinShop();
-            StartCoroutine(t());
+            StartCoroutine(DisableCam2NextFrame());
         }
     }
-    System.Collections.IEnumerator t()
+    System.Collections.IEnumerator DisableCam2NextFrame()
     {
         yield return new WaitForEndOfFrame();
         cam2.SetActive(false);

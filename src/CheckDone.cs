@@ -23,7 +23,7 @@ public class CheckDone : MonoBehaviour
         if (!done)
         {
             done = true;
-            StartCoroutine(temp());
+            StartCoroutine(ShowInterstitial());
             FindObjectOfType<BuildController>().CloseAllButtons();
 
 
@@ -45,7 +45,7 @@ public class CheckDone : MonoBehaviour
         }
     }
 
-    private IEnumerator temp()
+    private IEnumerator ShowInterstitial()
     {
 
 

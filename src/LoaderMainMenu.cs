@@ -11,7 +11,7 @@ public class LoaderMainMenu : MonoBehaviour
     {
         // Only the splash scene forwards to MainMenu on its own, after 2 s.
         if(Application.loadedLevelName == "splash")
-        StartCoroutine(test());
+        StartCoroutine(Load_MainMenu());
     }
 
     public void Tut()
@@ -39,7 +39,7 @@ public class LoaderMainMenu : MonoBehaviour
         Application.LoadLevel("Waterpark2.0");
         StopCoroutine("Load_Level");
     }
-    IEnumerator test()
+    IEnumerator Load_MainMenu()
     {
         yield return new WaitForSeconds(2);
         Application.LoadLevel("MainMenu");
